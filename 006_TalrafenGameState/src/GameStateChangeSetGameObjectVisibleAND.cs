@@ -1,0 +1,38 @@
+using UnityEngine;
+
+namespace Talrafen.GameState
+{
+	/// <summary>
+	/// Game state change set game object visible and.
+	/// </summary>
+	[AddComponentMenu("WWW/GameState SetObjectVisible AND")]
+    [DisallowMultipleComponent]
+    public class GameStateChangeSetGameObjectVisibleAND : GameStateChangeMathOperation
+    {
+		/// <summary>
+		/// The game object.
+		/// </summary>
+		[SerializeField] GameObject _gameObject;
+
+	    /// <summary>
+	    /// Raises the awake event.
+	    /// </summary>
+	    void Awake()
+	    {
+	        base.Awake();
+	        if (_gameObject == null)
+	        {
+	            _gameObject = gameObject;
+	        }
+	    }
+
+		/// <summary>
+		/// Do the specified condition.
+		/// </summary>
+		/// <param name="condition">If set to <c>true</c> condition.</param>
+		protected override void Do(bool condition)
+        {
+            _gameObject.SetActive(_gameObject.activeSelf && condition);
+        }
+    }
+}

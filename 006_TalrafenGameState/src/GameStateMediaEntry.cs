@@ -1,0 +1,34 @@
+using System.Collections.Generic;
+using Talrafen.Mediabrowser;
+
+namespace Talrafen.GameState
+{
+    public interface GameStateMediaEntryChangeListener
+    {
+        void OnMediaBrowserEntry(GameStateMediaBrowser quest, GameStateMediaBrowser.Status status);
+    }
+
+    public static class GameStateMediaEntryChangeListeners
+    {
+        private static readonly List<GameStateMediaEntryChangeListener> _listeners = new List<GameStateMediaEntryChangeListener>();
+
+        internal static void NotifyQuestListeners(GameStateMediaBrowser variable, GameStateMediaBrowser.Status status)
+        {
+            var size = _listeners.Count;
+            for (var i = 0; i < size; ++i)
+            {
+                _listeners[i].OnMediaBrowserEntry(variable, status);
+            }
+        }
+
+        public static void AddListener(GameStateMediaEntryChangeListener listener)
+        {
+            _listeners.Add(listener);
+        }
+
+        public static void RemoveListener(GameStateMediaEntryChangeListener listener)
+        {
+            _listeners.Remove(listener);
+        }
+    }
+}

@@ -1,0 +1,36 @@
+using System.Collections.Generic;
+
+namespace Talrafen.GameState
+{
+    public interface GameStateQuestChangeListener
+    {
+        void OnQuestChange(GameStateQuest quest, GameStateQuest.Status status);
+
+        void OnAllQuestsChanged();
+
+    }
+
+    internal static class GameStateQuestChangeListeners
+    {
+        private static readonly List<GameStateQuestChangeListener> _questListeners = new List<GameStateQuestChangeListener>();
+
+        internal static void NotifyQuestListeners(GameStateQuest variable, GameStateQuest.Status status)
+        {
+            var size = _questListeners.Count;
+            for (var i = 0; i < size; ++i)
+            {
+                _questListeners[i].OnQuestChange(variable, status);
+            }
+        }
+
+        internal static void AddListener(GameStateQuestChangeListener listener)
+        {
+            _questListeners.Add(listener);
+        }
+
+        internal static void RemoveListener(GameStateQuestChangeListener listener)
+        {
+            _questListeners.Remove(listener);
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Talrafen.Navigation
+{
+	[ExecuteInEditMode]
+	public class HideInHierarchy : MonoBehaviour
+	{
+	}
+}

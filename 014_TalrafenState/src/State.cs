@@ -1,0 +1,8 @@
+namespace Talrafen.State
+{
+    public interface State
+    {
+        public void OnEnter(State previousState);
+        public void OnExit();
+    }
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+namespace Talrafen.UI
+{
+  public class BackButtonLogic : MonoBehaviour
+  {
+    private void Update()
+    {
+      // On Android, Unity maps the system back key to Escape.
+      if (Input.GetKeyDown(KeyCode.Escape))
+      {
+        Application.Quit();
+        Debug.Log("Quitting application!");
+      }
+    }
+  }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Talrafen.UI
+{
+	public class InGameMenu : MonoBehaviour
+	{
+	}
+}
