@@ -25,7 +25,7 @@ public class InteractionEventPickup : AbstractInteractionEventStationary
     {
         if (GameState.GameState.Get(_item) != 0)
         {
-            _hotspot.SetState(HotspotState.NotInteractable);
+            _hotspot.SetState(HotspotState.DESTROY);
             if (_itemRepresentation)
             {
                 Destroy(_itemRepresentation);
@@ -46,7 +46,7 @@ public class InteractionEventPickup : AbstractInteractionEventStationary
         {
             canvas.Close();
             HotspotManager.TeleportTo(_previousHotspot, true);
-            _hotspot.SetState(HotspotState.NotInteractable);
+            _hotspot.SetState(HotspotState.DESTROY);
             if (_itemRepresentation)
             {
                 Destroy(_itemRepresentation);

@@ -7,7 +7,7 @@ namespace Talrafen.UI
     private void Update()
     {
       // On Android, Unity maps the system back key to Escape.
-      if (Input.GetKeyDown(KeyCode.Escape))
+      if (UnityEngine.Input.GetKeyDown(KeyCode.Escape))
       {
         Application.Quit();
         Debug.Log("Quitting application!");

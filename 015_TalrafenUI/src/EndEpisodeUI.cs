@@ -5,15 +5,14 @@ using UnityEngine;
 using UnityEngine.UI;
 using Talrafen.Episodes;
 using Talrafen.GameState;
-using Talrafen.QuestLog;
 using Talrafen.Savegame;
 
 namespace Talrafen.UI
 {
     public class EndEpisodeUI : MonoBehaviour
     {
-        [SerializeField] private QuestProgress _progressMain = null;
-        [SerializeField] private QuestProgress _progressSide = null;
+        [SerializeField] private ChapterProgress _progressMain = null;
+        [SerializeField] private ChapterProgress _progressSide = null;
         [SerializeField] private TextMeshProUGUI _subtitle= null;
         [SerializeField] private RectTransform endEpisodePanel;
 

@@ -83,7 +83,7 @@ namespace Talrafen.UI
 
     public void LoadEndScene()
     {
-      SceneManagement.LoadSceneDirect(SceneNames.End);
+      SceneManagement.SceneManagement.LoadSceneDirect(SceneNames.End);
     }
   }
 }

@@ -23,7 +23,7 @@ namespace Talrafen.UI
         {
             _webbyButton.UpdateExclamationMark();
 
-            if (quest.Kind == GameStateQuest.QuestKind.Team)
+            if (quest.Kind == GameStateQuest.QuestKind.SKIP_NOTIFICATION)
             {
                 return;
             }
@@ -44,7 +44,7 @@ namespace Talrafen.UI
                     }
 
                     break;
-                case GameStateQuest.State.Succeeded:
+                case GameStateQuest.State.Completed:
                     _container.AddPopup(_questIconCompleted, _questIconCompletedColor,
                         GetModifiedText(ScriptLocalization.General_QuestLog_Notification.CompletedNotification,
                             quest.QuestName), _questCompletedSoundEffect);

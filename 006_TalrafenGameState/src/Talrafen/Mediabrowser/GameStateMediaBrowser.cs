@@ -14,7 +14,8 @@ namespace Talrafen.Mediabrowser
             IMAGE,
             INTERNET,
             POSTER,
-            MAP
+            MAP,
+            VIDEO
         }
 
         [SerializeField]

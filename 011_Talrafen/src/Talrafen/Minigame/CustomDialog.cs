@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Talrafen.Ui.Legacy;
 using Talrafen.Util;
 using TMPro;
 using UnityEngine;

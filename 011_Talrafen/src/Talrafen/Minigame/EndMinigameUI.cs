@@ -1,7 +1,6 @@
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using Talrafen.Ui.Legacy;
 using I2.Loc;
 using Talrafen.Navigation;
 using Talrafen.Util;

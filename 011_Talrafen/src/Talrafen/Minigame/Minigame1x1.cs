@@ -1,6 +1,7 @@
 using System;
 using DG.Tweening;
 using TMPro;
+using Talrafen.UI;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,7 +1,7 @@
 using I2.Loc;
 using UnityEngine;
 using Talrafen.GameState;
-using Utilities = Talrafen.Util.Utilities;
+using Utilities = Talrafen.Minigame.Utilities;
 
 namespace Talrafen.Minigame {
   [CreateAssetMenu(fileName = "MinigameVideoData", menuName = "WWW/Minigames/Video/VideoData", order = 0)]

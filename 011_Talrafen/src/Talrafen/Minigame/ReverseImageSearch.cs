@@ -62,7 +62,7 @@ namespace Talrafen.Minigame
         {
             foreach (KeyValuePair<GameStateMediaBrowser, GameStateMediaBrowser.Status> entry in GameStateMediaBrowser.GetAll())
             {
-                if (entry.Value.Acquired && entry.Key.MediaType != GameStateMediaBrowser.Type.Video)
+                if (entry.Value.Acquired && entry.Key.MediaType != GameStateMediaBrowser.Type.VIDEO)
                 {
                     ReverseImageSearchButton button = Instantiate(_buttonPrefab, _buttonContainer);
                     int searchResultIndex = _searchResults.FindIndex(x => x.state == entry.Key);

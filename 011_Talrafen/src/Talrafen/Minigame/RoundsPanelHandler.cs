@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using Talrafen.Ui.Legacy;
 
 namespace Talrafen.Minigame {
   public class RoundsPanelHandler : MonoBehaviour {

@@ -44,12 +44,12 @@ namespace Talrafen.Minigame
 
         void Update()
         {
-            if (Input.GetMouseButtonDown(0))
+            if (UnityEngine.Input.GetMouseButtonDown(0))
             {
                 _rotationStarted = true;
                 StoreCurrentRotation();
             }
-            else if (_rotationStarted && Input.GetMouseButton(0))
+            else if (_rotationStarted && UnityEngine.Input.GetMouseButton(0))
             {
                 // mouse movement
                 Vector2 offset = GetMouseDelta();
@@ -75,12 +75,12 @@ namespace Talrafen.Minigame
 
         private void StoreCurrentMousePosition()
         {
-            _previousPosition = Input.mousePosition;
+            _previousPosition = UnityEngine.Input.mousePosition;
         }
 
         private Vector2 GetMouseDelta()
         {
-            return ((Vector2)Input.mousePosition) - _previousPosition;
+            return ((Vector2)UnityEngine.Input.mousePosition) - _previousPosition;
         }
 
         private void StoreCurrentRotation()

@@ -1,5 +1,6 @@
 using I2.Loc;
 using System.Collections.Generic;
+using Talrafen.Minigame;
 using UnityEngine;
 
 namespace Talrafen.UI

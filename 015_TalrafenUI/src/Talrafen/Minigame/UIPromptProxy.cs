@@ -2,7 +2,6 @@ using I2.Loc;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
-using Talrafen.State.Interfaces;
 using Talrafen.UI;
 
 namespace Talrafen.Minigame

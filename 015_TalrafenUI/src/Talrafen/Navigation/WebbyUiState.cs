@@ -54,6 +54,7 @@ namespace Talrafen.Navigation
 
             UnityEngine.Object.Destroy(overlay.gameObject);
             overlay = null;
+            StateManager.SwitchState(_previousState);
         }
 
         public void OnExit()

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+namespace Talrafen.Navigation
+{
+	/// <summary>
+	/// Controls the registered player rotation.
+	/// </summary>
+	public interface IPlayerRotationController
+	{
+		void Register(IPlayerRotation playerRotation);
+		void SetForward(Vector3 target);
+		void RotateTowardsForward(Vector3 target);
+		Vector3 GetForward();
+	}
+}

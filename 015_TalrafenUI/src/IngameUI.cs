@@ -1,0 +1,34 @@
+using UnityEngine;
+
+namespace Talrafen.UI
+{
+    /// <summary>
+    /// The in-game HUD. It is shown while the player moves freely and hidden otherwise.
+    /// </summary>
+    public class IngameUI : MonoBehaviour
+    {
+        private static IngameUI _instance;
+
+        private void Awake()
+        {
+            _instance = this;
+        }
+
+        // Hiding deactivates this object, so it stays registered until it is destroyed.
+        private void OnDestroy()
+        {
+            if (_instance == this)
+            {
+                _instance = null;
+            }
+        }
+
+        public static void SetVisibility(bool visible)
+        {
+            if (_instance)
+            {
+                _instance.gameObject.SetActive(visible);
+            }
+        }
+    }
+}

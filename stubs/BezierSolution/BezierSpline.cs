@@ -1,0 +1,183 @@
+// Stand-in for BezierSolution, written for this project from the game's calls.
+// The spline's end points are the BezierPoint components of its child objects, in child order (read in Awake,
+// by Refresh(), and again whenever the number of children changed). Each segment between two end points is a
+// cubic Bézier curve through: point, its following control point, the next point's preceding control point,
+// the next point. t in 0..1 covers the whole spline, each segment an equal share of t.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace BezierSolution
+{
+    /// <summary>A path made of cubic Bézier segments.</summary>
+    public class BezierSpline : MonoBehaviour
+    {
+        [SerializeField]
+        private bool m_loop;
+
+        private readonly List<BezierPoint> _endPoints = new List<BezierPoint>();
+        private int _childCountSeen = -1;
+
+        /// <summary>When true the last point connects back to the first.</summary>
+        public bool loop
+        {
+            get { return m_loop; }
+            set { m_loop = value; }
+        }
+
+        public int Count
+        {
+            get
+            {
+                EnsurePoints();
+                return _endPoints.Count;
+            }
+        }
+
+        public BezierPoint this[int index]
+        {
+            get
+            {
+                EnsurePoints();
+                return _endPoints[index];
+            }
+        }
+
+        /// <summary>Approximate length of the whole spline.</summary>
+        public float Length
+        {
+            get { return GetLengthApproximately(0f, 1f); }
+        }
+
+        private void Awake()
+        {
+            Refresh();
+        }
+
+        /// <summary>Reads the end points again from the children.</summary>
+        public void Refresh()
+        {
+            _endPoints.Clear();
+            int childCount = transform.childCount;
+            for (int i = 0; i < childCount; i++)
+            {
+                BezierPoint point = transform.GetChild(i).GetComponent<BezierPoint>();
+                if (point != null)
+                    _endPoints.Add(point);
+            }
+            _childCountSeen = childCount;
+        }
+
+        private void EnsurePoints()
+        {
+            if (_childCountSeen != transform.childCount)
+            {
+                Refresh();
+                return;
+            }
+            for (int i = 0; i < _endPoints.Count; i++)
+            {
+                if (_endPoints[i] == null)
+                {
+                    Refresh();
+                    return;
+                }
+            }
+        }
+
+        /// <summary>World position at t (0..1 over the whole spline).</summary>
+        public Vector3 GetPoint(float normalizedT)
+        {
+            EnsurePoints();
+            if (_endPoints.Count == 0)
+                return transform.position;
+            if (_endPoints.Count == 1)
+                return _endPoints[0].position;
+            int segment;
+            float localT;
+            Locate(normalizedT, out segment, out localT);
+            BezierPoint start = _endPoints[segment];
+            BezierPoint end = _endPoints[(segment + 1) % _endPoints.Count];
+            Vector3 p0 = start.position;
+            Vector3 p1 = start.followingControlPointPosition;
+            Vector3 p2 = end.precedingControlPointPosition;
+            Vector3 p3 = end.position;
+            float u = 1f - localT;
+            return p0 * (u * u * u) + p1 * (3f * u * u * localT) + p2 * (3f * u * localT * localT) +
+                   p3 * (localT * localT * localT);
+        }
+
+        /// <summary>Derivative of the curve at t (the direction of travel; not normalized).</summary>
+        public Vector3 GetTangent(float normalizedT)
+        {
+            EnsurePoints();
+            if (_endPoints.Count < 2)
+                return Vector3.zero;
+            int segment;
+            float localT;
+            Locate(normalizedT, out segment, out localT);
+            BezierPoint start = _endPoints[segment];
+            BezierPoint end = _endPoints[(segment + 1) % _endPoints.Count];
+            Vector3 p0 = start.position;
+            Vector3 p1 = start.followingControlPointPosition;
+            Vector3 p2 = end.precedingControlPointPosition;
+            Vector3 p3 = end.position;
+            float u = 1f - localT;
+            return (p1 - p0) * (3f * u * u) + (p2 - p1) * (6f * u * localT) + (p3 - p2) * (3f * localT * localT);
+        }
+
+        /// <summary>Length between two t values, summing straight steps of the given count.</summary>
+        public float GetLengthApproximately(float startNormalizedT, float endNormalizedT, float accuracy = 50f)
+        {
+            if (endNormalizedT < startNormalizedT)
+            {
+                float swap = startNormalizedT;
+                startNormalizedT = endNormalizedT;
+                endNormalizedT = swap;
+            }
+            EnsurePoints();
+            if (_endPoints.Count < 2)
+                return 0f;
+            int segments = _endPoints.Count - (m_loop ? 0 : 1);
+            int steps = Math.Max(1, (int)Math.Ceiling(accuracy * segments * (endNormalizedT - startNormalizedT)));
+            float length = 0f;
+            Vector3 previous = GetPoint(startNormalizedT);
+            for (int i = 1; i <= steps; i++)
+            {
+                float t = startNormalizedT + (endNormalizedT - startNormalizedT) * i / steps;
+                Vector3 next = GetPoint(t);
+                length += (next - previous).magnitude;
+                previous = next;
+            }
+            return length;
+        }
+
+        private void Locate(float normalizedT, out int segment, out float localT)
+        {
+            int count = _endPoints.Count;
+            int segments = m_loop ? count : count - 1;
+            if (m_loop)
+            {
+                normalizedT -= (float)Math.Floor(normalizedT);
+            }
+            else
+            {
+                if (normalizedT <= 0f)
+                {
+                    segment = 0;
+                    localT = 0f;
+                    return;
+                }
+                if (normalizedT >= 1f)
+                {
+                    segment = segments - 1;
+                    localT = 1f;
+                    return;
+                }
+            }
+            float scaled = normalizedT * segments;
+            segment = Math.Min(segments - 1, (int)scaled);
+            localT = scaled - segment;
+        }
+    }
+}

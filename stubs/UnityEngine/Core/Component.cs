@@ -1,0 +1,57 @@
+// Stand-in for UnityEngine.Component, written for this project from the game's calls.
+using System;
+
+namespace UnityEngine
+{
+    public class Component : Object
+    {
+        internal GameObject owner;
+        internal bool awoken;
+        internal bool enabledCalled;
+        internal bool started;
+
+        public GameObject gameObject => owner;
+
+        public Transform transform => owner?.transform;
+
+        public override string name
+        {
+            get => owner != null ? owner.name : base.name;
+            set
+            {
+                if (owner != null)
+                    owner.name = value;
+            }
+        }
+
+        public string tag
+        {
+            get => owner.tag;
+            set => owner.tag = value;
+        }
+
+        internal virtual bool IsEnabled => true;
+
+        public bool CompareTag(string tag) => owner.CompareTag(tag);
+
+        public T GetComponent<T>() => owner.GetComponent<T>();
+
+        public Component GetComponent(Type type) => owner.GetComponent(type);
+
+        public bool TryGetComponent<T>(out T component) => owner.TryGetComponent(out component);
+
+        public T[] GetComponents<T>() => owner.GetComponents<T>();
+
+        public T GetComponentInChildren<T>() => owner.GetComponentInChildren<T>();
+
+        public T GetComponentInChildren<T>(bool includeInactive) => owner.GetComponentInChildren<T>(includeInactive);
+
+        public T[] GetComponentsInChildren<T>() => owner.GetComponentsInChildren<T>();
+
+        public T[] GetComponentsInChildren<T>(bool includeInactive) => owner.GetComponentsInChildren<T>(includeInactive);
+
+        public T GetComponentInParent<T>() => owner.GetComponentInParent<T>();
+
+        public T[] GetComponentsInParent<T>(bool includeInactive = false) => owner.GetComponentsInParent<T>(includeInactive);
+    }
+}

@@ -1,0 +1,16 @@
+// Stand-in for UnityEngine.Touch, written for this project from the game's calls.
+namespace UnityEngine
+{
+    public struct Touch
+    {
+        public int fingerId { get; set; }
+
+        public Vector2 position { get; set; }
+
+        public Vector2 deltaPosition { get; set; }
+
+        public TouchPhase phase { get; set; }
+
+        public int tapCount { get; set; }
+    }
+}

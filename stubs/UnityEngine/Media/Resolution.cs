@@ -1,0 +1,14 @@
+// Stand-in for UnityEngine.Resolution, written for this project from the game's calls.
+namespace UnityEngine
+{
+    public struct Resolution
+    {
+        public int width { get; set; }
+
+        public int height { get; set; }
+
+        public int refreshRate { get; set; }
+
+        public override string ToString() => $"{width} x {height} @ {refreshRate}Hz";
+    }
+}

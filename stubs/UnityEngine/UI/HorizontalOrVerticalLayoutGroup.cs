@@ -1,0 +1,34 @@
+// Stand-in for UnityEngine.UI.HorizontalOrVerticalLayoutGroup, written for this project from the game's calls.
+namespace UnityEngine.UI
+{
+    public abstract class HorizontalOrVerticalLayoutGroup : LayoutGroup
+    {
+        [SerializeField]
+        protected float m_Spacing;
+
+        [SerializeField]
+        protected bool m_ChildControlWidth = true;
+
+        [SerializeField]
+        protected bool m_ChildControlHeight = true;
+
+        public float spacing
+        {
+            get => m_Spacing;
+            set => m_Spacing = value;
+        }
+
+        /// <summary>Whether the group sets its children's widths to their layout widths.</summary>
+        public bool childControlWidth
+        {
+            get => m_ChildControlWidth;
+            set => m_ChildControlWidth = value;
+        }
+
+        public bool childControlHeight
+        {
+            get => m_ChildControlHeight;
+            set => m_ChildControlHeight = value;
+        }
+    }
+}

@@ -1,0 +1,25 @@
+// Stand-in for UnityEngine.UI.ILayoutElement, written for this project from the game's calls: what a layout
+// group asks a child for. A value below 0 means "not set".
+namespace UnityEngine.UI
+{
+    public interface ILayoutElement
+    {
+        void CalculateLayoutInputHorizontal();
+
+        void CalculateLayoutInputVertical();
+
+        float minWidth { get; }
+
+        float preferredWidth { get; }
+
+        float flexibleWidth { get; }
+
+        float minHeight { get; }
+
+        float preferredHeight { get; }
+
+        float flexibleHeight { get; }
+
+        int layoutPriority { get; }
+    }
+}

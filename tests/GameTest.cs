@@ -1,0 +1,32 @@
+using Talrafen.GameState;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Talrafen.Tests
+{
+    /// <summary>
+    /// Base of the tests: a fresh engine with the game's start run, as the player would begin.
+    /// </summary>
+    public abstract class GameTest
+    {
+        protected GameTest()
+        {
+            Host.Reset();
+            Host.PrintLogs = false;
+            Host.Start();
+            GameState.GameState.Clear();
+        }
+
+        protected static T Asset<T>(string id) where T : GameStateObject => Host.Asset<T>(id, ("id", id));
+
+        protected static bool Logged(LogType type, string part)
+        {
+            foreach (var (logType, message) in Host.Logs)
+                if (logType == type && message.Contains(part))
+                    return true;
+            return false;
+        }
+    }
+}
