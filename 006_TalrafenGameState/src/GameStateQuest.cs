@@ -279,6 +279,7 @@ namespace Talrafen.GameState
 
         public static void ResetQuest(GameStateQuest variable)
         {
+            SaveData._activeQuests.Remove(variable);
 
             if (SaveData._dictionary.TryGetValue(variable, out var status) && SaveData._dictionary.Remove(variable))
             {
