@@ -173,6 +173,8 @@ namespace Talrafen.WorldManagement
             }
 
             tween.Complete(true);
+            // Complete leaves an endless (highlight) tween running.
+            tween.Kill();
             transform.localScale = Vector3.one;
         }
 

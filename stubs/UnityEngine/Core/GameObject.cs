@@ -117,11 +117,16 @@ namespace UnityEngine
                     continue;
                 if (path.Length > 1)
                 {
-                    if (root.name != path[0])
-                        continue;
-                    var found = root.transform.Find(string.Join("/", path.Skip(1)));
-                    if (found != null && found.gameObject.activeInHierarchy)
-                        return found.gameObject;
+                    // A path without a leading '/' may start at a child, as in Unity.
+                    var starts = name.StartsWith("/") ? new[] { root } : Engine.Hierarchy(root).ToArray();
+                    foreach (var start in starts)
+                    {
+                        if (start.name != path[0] || !start.activeInHierarchy)
+                            continue;
+                        var found = start.transform.Find(string.Join("/", path.Skip(1)));
+                        if (found != null && found.gameObject.activeInHierarchy)
+                            return found.gameObject;
+                    }
                     continue;
                 }
                 var match = Engine.Hierarchy(root).FirstOrDefault(go => go.activeInHierarchy && go.name == name);

@@ -8,7 +8,12 @@ namespace UnityEngine
     {
         internal static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
 
-        public static T Load<T>(string path) where T : Object => Load(path) as T;
+        /// <summary>A component type loads the component of a prefab registered as its GameObject.</summary>
+        public static T Load<T>(string path) where T : Object
+        {
+            var asset = Load(path);
+            return asset is GameObject go && typeof(Component).IsAssignableFrom(typeof(T)) ? go.GetComponent(typeof(T)) as T : asset as T;
+        }
 
         public static Object Load(string path) => path != null && assets.TryGetValue(path, out var asset) && asset ? asset : null;
     }

@@ -121,8 +121,8 @@ namespace Talrafen.Navigation
 					break;
 				case HotspotState.SELECTED:
 					HideVisuals();
-					GetClosestClickPoint().SetState(state);
 					Highlight(false);
+					GetClosestClickPoint().SetState(state);
 					break;
 				case HotspotState.ACTIVE:
 					HideVisuals();
@@ -130,8 +130,8 @@ namespace Talrafen.Navigation
 					break;
 				case HotspotState.DESTROY:
 					HideVisuals();
-					GetClosestClickPoint().SetState(HotspotState.SELECTED);
 					Highlight(false);
+					GetClosestClickPoint().SetState(HotspotState.SELECTED);
 					break;
 			}
 			_state = state;
