@@ -25,7 +25,7 @@ public class MinigameFakeImage : MonoBehaviour, IPointerDownHandler
         DisableHotspots();
         _dragPanel = GetComponent<Talrafen.UI.FakeNewsDragPanel>();
         _dragPanel.enabled = false;
-        _hotspots = _hotspotsContainer.GetComponentsInChildren<FakeImageHotspot>();
+        _hotspots = _hotspotsContainer.GetComponentsInChildren<FakeImageHotspot>(true);
         foreach (var hotspot in _hotspots)
         {
             hotspot.HotspotClicked += OnHotspotClicked;

@@ -55,7 +55,7 @@ public class MinigameMemoryQuestionDialog : MonoBehaviour
     private void SetupAnswerButton(string answer, bool isCorrect)
     {
         var button = Instantiate(_optionPrefab, _optionContainer.transform);
-        var textField = button.GetComponentInChildren<TextMeshProUGUI>();
+        var textField = button.GetComponentInChildren<TextMeshProUGUI>(true);
         if (textField != null)
         {
             textField.text = answer;

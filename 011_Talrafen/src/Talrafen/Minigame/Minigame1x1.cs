@@ -56,7 +56,7 @@ namespace Talrafen.Minigame
             base.Start();
             
             numQuestions = Mathf.Min(questions.mathTasks.Length, questions.TasksToSolve);
-            rndQuestionIds = Utilities.RandomRangeArray(0, numQuestions);
+            rndQuestionIds = Utilities.RandomRangeArray(0, questions.mathTasks.Length);
             
             roundsPanelHandler.Initialize(numQuestions);
             

@@ -28,7 +28,7 @@ namespace Talrafen.Minigame
                 optionButton.GetComponent<Button>().onClick.AddListener(
                     () => OnOptionClick(optionButton)
                 );
-                optionButton.GetComponentInChildren<Image>().sprite = option.option;
+                optionButton.GetComponentInChildren<Image>(true).sprite = option.option;
             }
 
             this.gameObject.SetActive(true);

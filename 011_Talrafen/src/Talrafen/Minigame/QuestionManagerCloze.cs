@@ -12,7 +12,7 @@ namespace Talrafen.Minigame
 {
     /// <summary>
     /// Fills the source with shuffled option words and builds the text as word items and gaps. An
-    /// answer is right when the n-th gap in reading order holds option n.
+    /// answer is right when each gap holds the option its {n} names.
     /// </summary>
     public class QuestionManagerCloze : MonoBehaviour
     {
@@ -135,9 +135,9 @@ namespace Talrafen.Minigame
             
             for (int i = 0; i < items.Length; i++)
             {
-                // Example: options [a, b] with b in the first gap gives Index 1 against position
-                // 0, which is wrong.
-                var itemIsRight = items[i].Index == i;
+                // Example: "The {1} is {0}." wants option 1 in the first gap and option 0 in the
+                // second.
+                var itemIsRight = items[i].Index == _gapOrder[i];
                 items[i].SetInteractable(false);
                 items[i].SetSubmitColor(itemIsRight);
                 if (!itemIsRight)

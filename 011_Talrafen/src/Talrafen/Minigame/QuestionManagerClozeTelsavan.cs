@@ -167,7 +167,7 @@ namespace Talrafen.Minigame
             {
                 DragItem item = items[i];
 
-                bool itemRight = item.Index == i;
+                bool itemRight = item.Index == _gapOrder[i];
 
                 item.SetInteractable(false);
                 item.SetSubmitColor(itemRight);
