@@ -19,7 +19,7 @@ namespace Talrafen.UI
             int linkIndex = TMP_TextUtilities.FindIntersectingLink(_text, UnityEngine.Input.mousePosition, null); // If you are not in a Canvas using Screen Overlay, put your camera instead of null
             if (linkIndex != -1) { // was a link clicked?
                 TMP_LinkInfo linkInfo = _text.textInfo.linkInfo[linkIndex];
-                linkInfo.GetLinkID();
+                Application.OpenURL(linkInfo.GetLinkID());
             }
         }
     }

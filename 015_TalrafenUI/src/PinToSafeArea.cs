@@ -14,7 +14,7 @@ namespace Talrafen.UI
 
         private void Awake()
         {
-            parentRectTransform = GetComponentInParent<RectTransform>();
+            parentRectTransform = transform.parent.GetComponentInParent<RectTransform>();
 
             RectTransform rect = GetComponent<RectTransform>();
             originalOffsetMin = rect.offsetMin;

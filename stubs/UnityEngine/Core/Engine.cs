@@ -476,9 +476,10 @@ namespace UnityEngine
 
         public static void Reset()
         {
-            foreach (var root in _roots.ToList())
-                DestroyNow(root);
-            _roots.Clear();
+            // objects made while others are torn down (in OnDestroy) go too
+            while (_roots.Count > 0)
+                foreach (var root in _roots.ToList())
+                    DestroyNow(root);
             _toDestroy.Clear();
             _delayedDestroy.Clear();
             _coroutines.Clear();
