@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using System.Reflection;
+using I2.Loc;
 using Talrafen.GameState;
 using UnityEngine;
 using Xunit;
@@ -20,6 +23,17 @@ namespace Talrafen.Tests
         }
 
         protected static T Asset<T>(string id) where T : GameStateObject => Host.Asset<T>(id, ("id", id));
+
+        /// <summary>A term that an asset or prefab names, translated as the given text.</summary>
+        protected static string Term(string text) => Term(text, text);
+
+        protected static string Term(string term, string text)
+        {
+            LocalizationManager.GetTranslation(term);
+            var table = (Dictionary<string, string>)typeof(LocalizationManager).GetField("_translations", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            table["Test/" + term] = text;
+            return "Test/" + term;
+        }
 
         protected static bool Logged(LogType type, string part)
         {

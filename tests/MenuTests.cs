@@ -75,15 +75,6 @@ namespace Talrafen.Tests
 
         protected static Sprite Blank() => Sprite.Create(new Texture2D(4, 4), new Rect(0, 0, 4, 4), Vector2.one / 2);
 
-        // A term an asset names (the shipped table holds the code's terms only).
-        protected static string Term(string text)
-        {
-            LocalizationManager.GetTranslation("General/Yes");
-            ((Dictionary<string, string>)typeof(LocalizationManager).GetField("_translations", BindingFlags.Static | BindingFlags.NonPublic)
-                .GetValue(null))["Test/" + text] = text;
-            return "Test/" + text;
-        }
-
         protected static void Click(Component target) =>
             ExecuteEvents.Execute(target.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
 

@@ -42,14 +42,6 @@ namespace Talrafen.Tests
             return target;
         }
 
-        protected static string Term(string term, string text)
-        {
-            LocalizationManager.GetTranslation(term);
-            var table = (Dictionary<string, string>)typeof(LocalizationManager).GetField("_translations", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-            table["MiniA/" + term] = text;
-            return "MiniA/" + term;
-        }
-
         protected static AudioClip Clip(float seconds) => AudioClip.Create("clip", (int)(seconds * 1000), 1, 1000, false);
 
         // What every minigame prefab holds: intro and end panels (the end panel's button closes), quit button.

@@ -63,7 +63,7 @@ namespace Talrafen.Tests
             var poster = Entry("poster", Media.Type.POSTER, true);
             Entry("video", Media.Type.VIDEO, true);
             Entry("unknown", Media.Type.IMAGE, false);
-            Host.Resource("VoiceOver/Webby/MiniB/Fake!", Clip());
+            Host.Resource("VoiceOver/Webby/Test/Fake!", Clip());
             Build(image, quest);
             Assert.Equal(2, _search.GetComponentsInChildren<ReverseImageSearchButton>().Length);
             Assert.False(_note.activeSelf || _page.activeSelf || _webby.activeSelf);

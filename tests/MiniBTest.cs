@@ -44,16 +44,6 @@ namespace Talrafen.Tests
 
         protected static Sprite NewSprite() => Sprite.Create(new Texture2D(4, 2), new Rect(0, 0, 4, 2), Vector2.zero);
 
-        // A localization term of the tests, translated as its own text.
-        protected static string Term(string text)
-        {
-            var term = "MiniB/" + text;
-            LocalizationManager.GetTranslation(term);
-            var table = (Dictionary<string, string>)typeof(LocalizationManager).GetField("_translations", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-            table[term] = text;
-            return term;
-        }
-
         // The container every minigame prefab holds: intro and end panels, quit button.
         protected static MinigamePanelContainer Panels(GameObject root)
         {

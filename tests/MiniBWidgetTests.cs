@@ -69,7 +69,7 @@ namespace Talrafen.Tests
         [Fact]
         public void CustomDialogShowsMessagesInOrderThenRaisesDone()
         {
-            Host.Resource("VoiceOver/Webby/MiniB/Hello", Clip());
+            Host.Resource("VoiceOver/Webby/Test/Hello", Clip());
             var hello = Message("Webby", "Hello");
             var dialog = Dialog(hello, Message("Goldi", "Bye"));
             var actor = dialog.transform.Find("Actor");
