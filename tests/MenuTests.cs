@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Reflection;
-using I2.Loc;
 using Talrafen.Episodes;
 using Talrafen.Minigame;
 using Talrafen.Savegame;

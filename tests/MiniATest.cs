@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
-using I2.Loc;
 using Talrafen.Minigame;
 using Talrafen.Savegame;
 using TMPro;
