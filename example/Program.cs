@@ -83,6 +83,8 @@ void Walk()
         ("restartButton", Btn("Restart", buttons)), ("image", Img("Image", tile)), ("chapterName", Text("Name", tile)),
         ("chapterProgress", Add<ChapterProgress>(progress, ("progressForeground", Img("Bar", progress)), ("progressText", Text("Text", progress)))),
         ("locked", Go("Locked", tile)), ("comingSoon", Go("Coming Soon", tile)), ("completed", Go("Completed", tile)), ("uiPromptPrefab", promptPrefab));
+    Host.Wire(Host.Get<Button>(chapterButtonPrefab, "playButton").onClick, chapterButtonPrefab, nameof(ChapterButton.PlayButtonPressed));
+    Host.Wire(Host.Get<Button>(chapterButtonPrefab, "restartButton").onClick, chapterButtonPrefab, nameof(ChapterButton.RestartButtonPressed));
     var newItem = Host.Prefab("UiNewItem");
     var newItemCanvas = newItem.AddComponent<ModalCanvas>();
     Add<UiNewItem>(newItem, ("_image", Img("Image", newItem)), ("_name", Text("Name", newItem)), ("_continueButton", Btn("Continue", newItem)));
@@ -118,15 +120,6 @@ void Walk()
             ("_chapterButtonContainer", Go("Chapters", chapters).transform), ("_characterScreen", characterScreen));
         play.onClick.AddListener(chapterScreen.Show);
     });
-    // Unity restores the persistent onClick calls of a prefab on each instance; here they are added to the instances.
-    SceneManager.sceneLoaded += (scene, mode) =>
-    {
-        foreach (var chapter in Object.FindObjectsOfType<ChapterButton>(true))
-        {
-            Host.Get<Button>(chapter, "playButton").onClick.AddListener(chapter.PlayButtonPressed);
-            Host.Get<Button>(chapter, "restartButton").onClick.AddListener(chapter.RestartButtonPressed);
-        }
-    };
     var e1 = episodes.Episodes[0];
     var level = $"{e1.Id}_{e1.StartScene.ToSceneName()}";
     var ids = 0;

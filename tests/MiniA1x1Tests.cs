@@ -26,7 +26,8 @@ namespace Talrafen.Tests
             var choice = Prefab("Choice");
             Ui<TextMeshProUGUI>("Number", choice);
             choice.AddComponent<Image>();
-            Set(choice.AddComponent<Minigame1x1Choice>(), ("button", choice.AddComponent<Button>()), ("btnText", choice.GetComponentInChildren<TMP_Text>()));
+            var pick = Set(choice.AddComponent<Minigame1x1Choice>(), ("button", choice.AddComponent<Button>()), ("btnText", choice.GetComponentInChildren<TMP_Text>()));
+            Host.Wire(choice.GetComponent<Button>().onClick, pick, nameof(pick.OnBtnPressed));
             var icon = Prefab("Icon");
             Ui<TextMeshProUGUI>("Number", icon);
             icon.AddComponent<Image>();
@@ -53,7 +54,6 @@ namespace Talrafen.Tests
         private Minigame1x1Choice Choose(bool right)
         {
             var choice = _choices.GetComponentsInChildren<Minigame1x1Choice>().First(c => (c.Number == Asked().rightAnswer) == right);
-            choice.GetComponent<Button>().onClick.AddListener(choice.OnBtnPressed);
             Click(choice);
             return choice;
         }

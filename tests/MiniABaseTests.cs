@@ -22,7 +22,6 @@ namespace Talrafen.Tests
             Host.Tick();
             var game = Object.FindObjectOfType<MinigameDummy>();
             var panels = game.GetComponentInChildren<MinigamePanelContainer>();
-            panels.transform.Find("End/Close").GetComponent<Button>().onClick.AddListener(panels.CloseGame);
             Assert.True(panels.transform.Find("Intro").gameObject.activeSelf);
             Assert.Equal("Quiz", panels.transform.Find("Intro/Title").GetComponent<TMP_Text>().text);
             Assert.Equal("Answer well", panels.transform.Find("Intro/Text").GetComponent<TMP_Text>().text);

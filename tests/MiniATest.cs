@@ -48,7 +48,7 @@ namespace Talrafen.Tests
             var panels = Ui<MinigamePanelContainer>("Panels", root);
             var intro = Ui("Intro", panels);
             var end = Ui("End", panels);
-            Ui<Button>("Close", end).onClick.AddListener(panels.CloseGame);
+            Host.Wire(Ui<Button>("Close", end).onClick, panels, nameof(panels.CloseGame));
             return Set(panels, ("introPanel", intro.transform), ("introTitle", Ui<TextMeshProUGUI>("Title", intro)),
                 ("introTextField", Ui<TextMeshProUGUI>("Text", intro)), ("endPanel", end.transform), ("endTextField", Ui<TextMeshProUGUI>("Text", end)),
                 ("btnQuit", Ui<Button>("Quit", panels)), ("wonText", Term("Won", "won")), ("lostText", Term("Lost", "lost")), ("wonSound", won), ("lostSound", lost));
