@@ -85,6 +85,19 @@ namespace BezierSolution
             }
         }
 
+        // The control points of the segment holding t, and t within that segment.
+        private void Segment(float normalizedT, out Vector3 p0, out Vector3 p1, out Vector3 p2, out Vector3 p3, out float localT)
+        {
+            int segment;
+            Locate(normalizedT, out segment, out localT);
+            BezierPoint start = _endPoints[segment];
+            BezierPoint end = _endPoints[(segment + 1) % _endPoints.Count];
+            p0 = start.position;
+            p1 = start.followingControlPointPosition;
+            p2 = end.precedingControlPointPosition;
+            p3 = end.position;
+        }
+
         /// <summary>World position at t (0..1 over the whole spline).</summary>
         public Vector3 GetPoint(float normalizedT)
         {
@@ -93,15 +106,9 @@ namespace BezierSolution
                 return transform.position;
             if (_endPoints.Count == 1)
                 return _endPoints[0].position;
-            int segment;
+            Vector3 p0, p1, p2, p3;
             float localT;
-            Locate(normalizedT, out segment, out localT);
-            BezierPoint start = _endPoints[segment];
-            BezierPoint end = _endPoints[(segment + 1) % _endPoints.Count];
-            Vector3 p0 = start.position;
-            Vector3 p1 = start.followingControlPointPosition;
-            Vector3 p2 = end.precedingControlPointPosition;
-            Vector3 p3 = end.position;
+            Segment(normalizedT, out p0, out p1, out p2, out p3, out localT);
             float u = 1f - localT;
             return p0 * (u * u * u) + p1 * (3f * u * u * localT) + p2 * (3f * u * localT * localT) +
                    p3 * (localT * localT * localT);
@@ -113,15 +120,9 @@ namespace BezierSolution
             EnsurePoints();
             if (_endPoints.Count < 2)
                 return Vector3.zero;
-            int segment;
+            Vector3 p0, p1, p2, p3;
             float localT;
-            Locate(normalizedT, out segment, out localT);
-            BezierPoint start = _endPoints[segment];
-            BezierPoint end = _endPoints[(segment + 1) % _endPoints.Count];
-            Vector3 p0 = start.position;
-            Vector3 p1 = start.followingControlPointPosition;
-            Vector3 p2 = end.precedingControlPointPosition;
-            Vector3 p3 = end.position;
+            Segment(normalizedT, out p0, out p1, out p2, out p3, out localT);
             float u = 1f - localT;
             return (p1 - p0) * (3f * u * u) + (p2 - p1) * (6f * u * localT) + (p3 - p2) * (3f * localT * localT);
         }
