@@ -71,19 +71,22 @@ namespace Talrafen.Tests
             False(panel);
         }
 
-        [Fact]
-        public void PinToSafeAreaInsetsByTheSafeAreaScaledToItsParent()
+        // The safe area's inset, scaled to the parent, adds to the original offsets (5, 4) / (-5, -4); an ignored axis keeps them.
+        [Theory]
+        [InlineData(false, 55, 29, -55, -19)]
+        [InlineData(true, 5, 4, -5, -4)]
+        public void PinToSafeAreaInsetsByTheSafeAreaScaledToItsParent(bool ignore, float minX, float minY, float maxX, float maxY)
         {
             Host.SetSafeArea(new Rect(100, 50, 1720, 1000));
             var pin = Build<RectTransform>(canvas =>
             {
                 canvas.sizeDelta = new Vector2(960, 540);
                 var rect = Add<RectTransform>(canvas, "Pin");
-                (rect.anchorMin, rect.anchorMax, rect.sizeDelta) = (Vector2.zero, Vector2.one, Vector2.zero);
-                rect.gameObject.AddComponent<PinToSafeArea>();
+                (rect.anchorMin, rect.anchorMax, rect.offsetMin, rect.offsetMax) = (Vector2.zero, Vector2.one, new Vector2(5, 4), new Vector2(-5, -4));
+                Set(rect.gameObject.AddComponent<PinToSafeArea>(), ("ignoreXAxis", ignore), ("ignoreYAxis", ignore));
             }).GetChild(0) as RectTransform;
             Host.Run(0.1f);
-            Equal((new Vector2(50, 25), new Vector2(-50, -15)), (pin.offsetMin, pin.offsetMax));
+            Equal((new Vector2(minX, minY), new Vector2(maxX, maxY)), (pin.offsetMin, pin.offsetMax));
         }
 
         [Fact]

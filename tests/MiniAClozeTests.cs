@@ -16,9 +16,10 @@ namespace Talrafen.Tests
         private Button _submit;
 
         // Gaps numbered out of reading order: "sky" (option 1) fills the first gap, "cold" (option 0) the second.
+        // "is" wraps for width, the line break starts the third row.
         private void Build()
         {
-            var data = Host.Asset<ClozeData>("script", ("title", Term("Film", "Film")), ("text", Term("Script", "The {1} is {0}.")),
+            var data = Host.Asset<ClozeData>("script", ("title", Term("Film", "Film")), ("text", Term("Script", "The {1} is\n{0}.")),
                 ("options", new[] { Term("Cold", "cold"), Term("Sky", "sky") }));
             var row = Prefab("Row");
             row.AddComponent<HorizontalLayoutGroup>();
@@ -76,9 +77,10 @@ namespace Talrafen.Tests
         {
             Build();
             Assert.Equal("Film", _game.transform.Find("Title").GetComponent<TMP_Text>().text);
-            Assert.Equal(2, _text.childCount);
+            Assert.Equal(3, _text.childCount);
             Assert.Equal(new[] { "The", "", "Gap(Clone)", "" }, _text.GetChild(0).Cast<Transform>().Select(t => t.GetComponentInChildren<TMP_Text>()?.text ?? t.name));
-            Assert.Equal(_text.GetChild(1), Gap(1).transform.parent);
+            Assert.Equal("is", _text.GetChild(1).GetComponentInChildren<TMP_Text>().text);
+            Assert.Equal(_text.GetChild(2), Gap(1).transform.parent);
             Assert.Equal(65, Gap(0).GetComponent<LayoutElement>().minWidth);
             Assert.False(_submit.interactable);
 

@@ -12,9 +12,10 @@ namespace Talrafen.Tests
     {
         private Hotspot _a, _b;
 
-        private void TwoSpots(bool path = true, bool inverted = false, Action more = null) => Level(() =>
+        private void TwoSpots(bool path = true, bool inverted = false, Action more = null, bool prefabPoint = false) => Level(() =>
         {
             _a = Spot("A", Vector3.zero, "a", null, typeof(InteractionEventMove));
+            PointFromPrefab = prefabPoint;
             _b = Spot("B", new Vector3(0, 0, 10), "b", "General/Yes", typeof(InteractionEventMove));
             Link(_a, _b, !path ? null : inverted ? Path(_b.Position, _a.Position) : Path(_a.Position, _b.Position), inverted);
             Link(_b, _a);
@@ -25,7 +26,7 @@ namespace Talrafen.Tests
         [Fact]
         public void ClickOnIdleHotspotWalksAlongPathThenActivatesIt()
         {
-            TwoSpots();
+            TwoSpots(prefabPoint: true);
             Host.Tick();
             Assert.Equal(Vector3.zero, Walker.transform.position);
             Assert.True(Clickable(_b));

@@ -23,6 +23,8 @@ namespace Talrafen.Tests
         protected GameObject Hud;
         protected Transform Icons;
         private UiRepresentation _icon, _label;
+        // The next spots get their click point from a prefab rather than a child of their own.
+        protected bool PointFromPrefab;
 
         protected NavTest()
         {
@@ -84,10 +86,10 @@ namespace Talrafen.Tests
             var go = new GameObject(name);
             go.transform.position = position;
             Child("Neighbors", go);
-            var point = Child("ClickPoint", go);
+            var point = PointFromPrefab ? Host.Prefab("ClickPoint") : Child("ClickPoint", go);
             var click = With(point.AddComponent<HotspotClickPoint>(), ("_icon", Spawner(point, "Icon", Icon)), ("_label", Spawner(point, "Label", _label ? _label : _label = Label())),
                 ("_border", Spawner(point, "Border", Icon)), ("_clickArea", Child("Area", point)), ("_clickParticles", point.AddComponent<ParticleSystem>()));
-            var hotspot = With(go.AddComponent<Hotspot>(), ("_groundParticles", go.AddComponent<ParticleSystem>()), ("_clickPoint", click), ("_label", label));
+            var hotspot = With(go.AddComponent<Hotspot>(), ("_groundParticles", go.AddComponent<ParticleSystem>()), (PointFromPrefab ? "_clickPointPrefab" : "_clickPoint", click), ("_label", label));
             if (id != null)
                 Host.Set(hotspot, "_id", Id(id));
             foreach (var handler in handlers)
@@ -139,7 +141,7 @@ namespace Talrafen.Tests
         protected static void Near(Vector3 expected, Vector3 actual, float tolerance = 1e-3f) =>
             Assert.True((expected - actual).magnitude <= tolerance, $"expected {expected}, got {actual}");
 
-        protected static bool Clickable(Hotspot hotspot) => hotspot.transform.Find("ClickPoint/Area").gameObject.activeSelf;
+        protected static bool Clickable(Hotspot hotspot) => hotspot.GetComponentInChildren<HotspotClickPoint>(true).transform.Find("Area").gameObject.activeSelf;
 
         protected bool Free => Hud.activeSelf && Cam.GetComponent<CameraRotation>().enabled && Cam.GetComponent<PhysicsRaycaster>().enabled;
 

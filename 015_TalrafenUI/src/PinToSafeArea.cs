@@ -40,24 +40,14 @@ namespace Talrafen.UI
             (float left, float right) xOffset = (0.0f, 0.0f);
             (float bot, float top) yOffset = (0.0f, 0.0f);
 
-            if (ignoreXAxis)
-            {
-                xOffset.left = originalOffsetMin.x;
-                xOffset.right = originalOffsetMax.x;
-            }
-            else
+            if (!ignoreXAxis)
             {
                 // scale x axis of safe area from screen to UI space
                 float scaleXAxis = parentRectTransform.rect.width / Screen.width;
                 xOffset = CalculateSafeAxis(safeArea.xMin, safeArea.xMax, Screen.width, scaleXAxis);
             }
 
-            if (ignoreYAxis)
-            {
-                yOffset.bot = originalOffsetMin.y;
-                yOffset.top = originalOffsetMax.y;
-            }
-            else
+            if (!ignoreYAxis)
             {
                 // scale y axis of safe area from screen to UI space
                 float scaleYAxis = parentRectTransform.rect.height / Screen.height;

@@ -296,8 +296,11 @@ namespace Talrafen.Minigame
 
         public void AddLinebreak()
         {
-           // Stores only a null marker; it counts in GetItemCount and against _maxEntries.
+           // Stores a null marker, which counts in GetItemCount and against _maxEntries, and
+           // starts a new row.
            _items.Add(null);
+           SetupRow();
+           _lastRowAddedTo++;
         }
           
         public override RectTransform AddItem(RectTransform item)

@@ -77,7 +77,7 @@ namespace Talrafen.Navigation
 				_proxies[i].Init(this);
 			}
 			if (_clickPoint == null) {
-				_proxies[i] = Instantiate(_clickPointPrefab, transform);
+				_proxies[i] = _clickPoint = Instantiate(_clickPointPrefab, transform);
 				_proxies[i].transform.localPosition = Vector3.zero;
 				_proxies[i].transform.localRotation = Quaternion.identity;
 			}
