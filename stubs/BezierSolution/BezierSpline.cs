@@ -12,41 +12,28 @@ namespace BezierSolution
     /// <summary>A path made of cubic Bézier segments.</summary>
     public class BezierSpline : MonoBehaviour
     {
-        [SerializeField]
-        private bool m_loop;
-
         private readonly List<BezierPoint> _endPoints = new List<BezierPoint>();
         private int _childCountSeen = -1;
 
-        /// <summary>When true the last point connects back to the first.</summary>
-        public bool loop
-        {
-            get { return m_loop; }
-            set { m_loop = value; }
-        }
-
-        public int Count
-        {
-            get
-            {
-                EnsurePoints();
-                return _endPoints.Count;
-            }
-        }
-
-        public BezierPoint this[int index]
-        {
-            get
-            {
-                EnsurePoints();
-                return _endPoints[index];
-            }
-        }
-
-        /// <summary>Approximate length of the whole spline.</summary>
+        /// <summary>Approximate length of the whole spline, summing 50 straight steps per segment.</summary>
         public float Length
         {
-            get { return GetLengthApproximately(0f, 1f); }
+            get
+            {
+                EnsurePoints();
+                if (_endPoints.Count < 2)
+                    return 0f;
+                int steps = 50 * (_endPoints.Count - 1);
+                float length = 0f;
+                Vector3 previous = GetPoint(0f);
+                for (int i = 1; i <= steps; i++)
+                {
+                    Vector3 next = GetPoint((float)i / steps);
+                    length += (next - previous).magnitude;
+                    previous = next;
+                }
+                return length;
+            }
         }
 
         private void Awake()
@@ -91,7 +78,7 @@ namespace BezierSolution
             int segment;
             Locate(normalizedT, out segment, out localT);
             BezierPoint start = _endPoints[segment];
-            BezierPoint end = _endPoints[(segment + 1) % _endPoints.Count];
+            BezierPoint end = _endPoints[segment + 1];
             p0 = start.position;
             p1 = start.followingControlPointPosition;
             p2 = end.precedingControlPointPosition;
@@ -127,54 +114,20 @@ namespace BezierSolution
             return (p1 - p0) * (3f * u * u) + (p2 - p1) * (6f * u * localT) + (p3 - p2) * (3f * localT * localT);
         }
 
-        /// <summary>Length between two t values, summing straight steps of the given count.</summary>
-        public float GetLengthApproximately(float startNormalizedT, float endNormalizedT, float accuracy = 50f)
-        {
-            if (endNormalizedT < startNormalizedT)
-            {
-                float swap = startNormalizedT;
-                startNormalizedT = endNormalizedT;
-                endNormalizedT = swap;
-            }
-            EnsurePoints();
-            if (_endPoints.Count < 2)
-                return 0f;
-            int segments = _endPoints.Count - (m_loop ? 0 : 1);
-            int steps = Math.Max(1, (int)Math.Ceiling(accuracy * segments * (endNormalizedT - startNormalizedT)));
-            float length = 0f;
-            Vector3 previous = GetPoint(startNormalizedT);
-            for (int i = 1; i <= steps; i++)
-            {
-                float t = startNormalizedT + (endNormalizedT - startNormalizedT) * i / steps;
-                Vector3 next = GetPoint(t);
-                length += (next - previous).magnitude;
-                previous = next;
-            }
-            return length;
-        }
-
         private void Locate(float normalizedT, out int segment, out float localT)
         {
-            int count = _endPoints.Count;
-            int segments = m_loop ? count : count - 1;
-            if (m_loop)
+            int segments = _endPoints.Count - 1;
+            if (normalizedT <= 0f)
             {
-                normalizedT -= (float)Math.Floor(normalizedT);
+                segment = 0;
+                localT = 0f;
+                return;
             }
-            else
+            if (normalizedT >= 1f)
             {
-                if (normalizedT <= 0f)
-                {
-                    segment = 0;
-                    localT = 0f;
-                    return;
-                }
-                if (normalizedT >= 1f)
-                {
-                    segment = segments - 1;
-                    localT = 1f;
-                    return;
-                }
+                segment = segments - 1;
+                localT = 1f;
+                return;
             }
             float scaled = normalizedT * segments;
             segment = Math.Min(segments - 1, (int)scaled);

@@ -20,12 +20,6 @@ namespace DG.Tweening
             t.KillSilently();
         }
 
-        /// <summary>Jumps to the end and fires onComplete (no effect with infinite loops).</summary>
-        public static void Complete(this Tween t)
-        {
-            Complete(t, false);
-        }
-
         /// <summary>withCallbacks: a sequence also fires its inner callbacks on the way.</summary>
         public static void Complete(this Tween t, bool withCallbacks)
         {

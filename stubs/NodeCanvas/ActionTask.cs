@@ -42,11 +42,6 @@ namespace NodeCanvas.Framework
         {
         }
 
-        protected void EndAction()
-        {
-            EndAction(true);
-        }
-
         protected void EndAction(bool success)
         {
             if (!isRunning)

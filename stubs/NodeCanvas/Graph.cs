@@ -16,8 +16,6 @@ namespace NodeCanvas.Framework
         public enum UpdateMode
         {
             NormalUpdate,
-            LateUpdate,
-            FixedUpdate,
             Manual
         }
 

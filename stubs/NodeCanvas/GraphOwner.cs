@@ -9,12 +9,6 @@ namespace NodeCanvas.Framework
     /// <summary>A component that runs a graph.</summary>
     public abstract class GraphOwner : MonoBehaviour
     {
-        /// <summary>The assigned graph.</summary>
-        public Graph graph
-        {
-            get { return GetGraph(); }
-        }
-
         internal abstract Graph GetGraph();
 
         /// <summary>True while the graph runs.</summary>
@@ -25,16 +19,6 @@ namespace NodeCanvas.Framework
                 Graph current = GetGraph();
                 return current != null && current.isRunning;
             }
-        }
-
-        public void StartBehaviour()
-        {
-            StartBehaviour(Graph.UpdateMode.NormalUpdate, null);
-        }
-
-        public void StartBehaviour(Action<bool> callback)
-        {
-            StartBehaviour(Graph.UpdateMode.NormalUpdate, callback);
         }
 
         /// <summary>Starts the graph; callback gets the result when it stops.</summary>

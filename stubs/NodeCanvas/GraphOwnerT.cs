@@ -4,7 +4,7 @@ namespace NodeCanvas.Framework
     /// <summary>A graph owner for one graph type; graph is a serialized field the scene (or test) assigns.</summary>
     public abstract class GraphOwner<T> : GraphOwner where T : Graph
     {
-        public new T graph;
+        public T graph;
 
         internal override Graph GetGraph()
         {

@@ -39,9 +39,6 @@ namespace TMPro
         }
 
         [UnityEngine.SerializeField]
-        private TMP_Text m_CaptionText;
-
-        [UnityEngine.SerializeField]
         private int m_Value;
 
         [UnityEngine.SerializeField]
@@ -50,31 +47,14 @@ namespace TMPro
         [UnityEngine.SerializeField]
         private DropdownEvent m_OnValueChanged = new DropdownEvent();
 
-        /// <summary>Shows the text of the selected option.</summary>
-        public TMP_Text captionText
-        {
-            get { return m_CaptionText; }
-            set
-            {
-                m_CaptionText = value;
-                RefreshShownValue();
-            }
-        }
-
         public List<OptionData> options
         {
             get { return m_Options; }
-            set
-            {
-                m_Options = value ?? new List<OptionData>();
-                RefreshShownValue();
-            }
         }
 
         public DropdownEvent onValueChanged
         {
             get { return m_OnValueChanged; }
-            set { m_OnValueChanged = value; }
         }
 
         /// <summary>Index of the selected option; setting a different value raises onValueChanged.</summary>
@@ -94,33 +74,19 @@ namespace TMPro
             if (input == m_Value || m_Options.Count == 0)
                 return;
             m_Value = Math.Max(0, Math.Min(input, m_Options.Count - 1));
-            RefreshShownValue();
             if (sendCallback)
                 m_OnValueChanged?.Invoke(m_Value);
-        }
-
-        /// <summary>Writes the selected option's text into captionText.</summary>
-        public void RefreshShownValue()
-        {
-            if (m_CaptionText == null)
-                return;
-            if (m_Options.Count > 0 && m_Value >= 0 && m_Value < m_Options.Count)
-                m_CaptionText.text = m_Options[m_Value]?.text ?? "";
-            else
-                m_CaptionText.text = "";
         }
 
         public void AddOptions(List<OptionData> options)
         {
             m_Options.AddRange(options);
-            RefreshShownValue();
         }
 
         public void ClearOptions()
         {
             m_Options.Clear();
             m_Value = 0;
-            RefreshShownValue();
         }
     }
 }

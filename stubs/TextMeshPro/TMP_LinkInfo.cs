@@ -9,13 +9,11 @@ namespace TMPro
         public int linkTextLength;
 
         private string _linkId;
-        private string _linkText;
 
         internal TMP_LinkInfo(TMP_Text textComponent, string linkId, string linkText, int firstCharacterIndex)
         {
             this.textComponent = textComponent;
             _linkId = linkId;
-            _linkText = linkText;
             linkTextfirstCharacterIndex = firstCharacterIndex;
             linkTextLength = linkText.Length;
         }
@@ -24,12 +22,6 @@ namespace TMPro
         public string GetLinkID()
         {
             return _linkId ?? "";
-        }
-
-        /// <summary>The visible text between the link tags.</summary>
-        public string GetLinkText()
-        {
-            return _linkText ?? "";
         }
     }
 }

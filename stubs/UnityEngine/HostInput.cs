@@ -1,5 +1,5 @@
 // Stand-in only (no Unity API): the host's input and screen setters for the engine stand-in, used by the
-// example and the tests, never by the game. Presses and releases show in the next frame the host runs.
+// example and the tests, never by the game. Presses show in the next frame the host runs.
 namespace UnityEngine
 {
     public static partial class Host
@@ -10,12 +10,7 @@ namespace UnityEngine
         /// <summary>Presses a mouse button (0 left, 1 right, 2 middle): down in the next frame, held after.</summary>
         public static void PressMouse(int button = 0) => Input.PressMouse(button);
 
-        /// <summary>Releases a mouse button: up in the next frame.</summary>
-        public static void ReleaseMouse(int button = 0) => Input.ReleaseMouse(button);
-
         public static void PressKey(KeyCode key) => Input.PressKey(key);
-
-        public static void ReleaseKey(KeyCode key) => Input.ReleaseKey(key);
 
         /// <summary>A finger touches the screen: Began in the next frame, Stationary after.</summary>
         public static void BeginTouch(int fingerId, Vector2 position) => Input.SetTouch(fingerId, position, TouchPhase.Began);
@@ -23,26 +18,12 @@ namespace UnityEngine
         /// <summary>A finger moves: Moved (with its deltaPosition) in the next frame, Stationary after.</summary>
         public static void MoveTouch(int fingerId, Vector2 position) => Input.SetTouch(fingerId, position, TouchPhase.Moved);
 
-        /// <summary>A finger lifts at its last position: Ended in the next frame, gone after.</summary>
-        public static void EndTouch(int fingerId)
-        {
-            foreach (var touch in Input.touches)
-                if (touch.fingerId == fingerId)
-                    Input.SetTouch(fingerId, touch.position, TouchPhase.Ended);
-        }
-
-        /// <summary>Replaces all touches with these, as they are, for the next frame.</summary>
-        public static void SetTouches(params Touch[] touches) => Input.SetTouches(touches);
-
         /// <summary>The screen's size in pixels (default 1920 x 1080).</summary>
         public static void SetScreen(int width, int height)
         {
             Screen.width = width;
             Screen.height = height;
         }
-
-        /// <summary>The screen's dots per inch (default 96).</summary>
-        public static void SetScreenDpi(float dpi) => Screen.dpi = dpi;
 
         /// <summary>The safe area in pixels; the whole screen unless set.</summary>
         public static void SetSafeArea(Rect safeArea) => Screen.safeArea = safeArea;

@@ -2,25 +2,8 @@
 // recorded for the host (Host.QuitRequested, Host.OpenedUrls) and printed.
 namespace UnityEngine
 {
-    public enum RuntimePlatform
-    {
-        LinuxPlayer = 13
-    }
-
     public static class Application
     {
-        public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
-
-        public static bool isMobilePlatform => false;
-
-        public static bool isEditor => false;
-
-        public static bool isPlaying => true;
-
-        public static string version => "1.0";
-
-        public static int targetFrameRate { get; set; } = -1;
-
         public static void Quit()
         {
             Host.QuitRequested = true;

@@ -158,8 +158,6 @@ namespace UnityEngine
             return found;
         }
 
-        public static bool Has(object target, string name) => Find(target.GetType(), name) != null;
-
         public static void Call(object target, string name)
         {
             var method = Find(target.GetType(), name);
@@ -356,12 +354,6 @@ namespace UnityEngine
             _coroutines.Remove(coroutine);
         }
 
-        public static void StopCoroutine(MonoBehaviour owner, IEnumerator routine)
-        {
-            foreach (var c in _coroutines.Where(c => c.owner == owner && c.stack.Contains(routine)).ToList())
-                StopCoroutine(c);
-        }
-
         public static void StopCoroutines(MonoBehaviour owner)
         {
             foreach (var c in _coroutines.Where(c => c.owner == owner).ToList())
@@ -411,8 +403,6 @@ namespace UnityEngine
             {
                 case WaitForFixedUpdate _:
                     return phase == "fixed";
-                case WaitForEndOfFrame _:
-                    return phase == "end";
                 case WaitForSeconds _:
                     return phase == "update" && Time.time >= c.resumeAt - 1e-5f;
                 case Coroutine other:
@@ -463,7 +453,6 @@ namespace UnityEngine
             Resume("update");
             AfterUpdate?.Invoke();
             ForEachActive("LateUpdate");
-            Resume("end");
             ProcessDestroys();
         }
 

@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
@@ -39,8 +38,6 @@ namespace UnityEngine
 
         internal bool IsPrefab => transform.root.gameObject.isPrefabRoot;
 
-        public Scene scene => SceneManager.GetActiveScene();
-
         public GameObject gameObject => this;
 
         public void SetActive(bool value)
@@ -62,12 +59,6 @@ namespace UnityEngine
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
 
         public Component GetComponent(Type type) => components.FirstOrDefault(type.IsInstanceOfType);
-
-        public bool TryGetComponent<T>(out T component)
-        {
-            component = GetComponent<T>();
-            return component != null;
-        }
 
         public T[] GetComponents<T>() => components.OfType<T>().ToArray();
 
@@ -135,10 +126,5 @@ namespace UnityEngine
             }
             return null;
         }
-
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
-
-        public static GameObject FindGameObjectWithTag(string tag)
-            => Engine.SceneRoots().SelectMany(Engine.Hierarchy).FirstOrDefault(go => go.activeInHierarchy && go.tag == tag);
     }
 }

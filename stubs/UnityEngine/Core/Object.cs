@@ -1,24 +1,8 @@
 // Stand-in for UnityEngine.Object, written for this project from the game's calls.
-using System;
-using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine
 {
-    [Flags]
-    public enum HideFlags
-    {
-        None = 0,
-        HideInHierarchy = 1,
-        HideInInspector = 2,
-        DontSaveInEditor = 4,
-        NotEditable = 8,
-        DontSaveInBuild = 16,
-        DontUnloadUnusedAsset = 32,
-        DontSave = 52,
-        HideAndDontSave = 61
-    }
-
     public class Object
     {
         private static int _nextId;
@@ -32,10 +16,6 @@ namespace UnityEngine
             get => _name;
             set => _name = value ?? "";
         }
-
-        public HideFlags hideFlags { get; set; }
-
-        public int GetInstanceID() => _id;
 
         public override string ToString() => $"{name} ({GetType().FullName})";
 
@@ -63,14 +43,6 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
             => (T)Engine.Instantiate(original, parent, worldPositionStays, null, null);
 
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-            => (T)Engine.Instantiate(original, null, true, position, rotation);
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-            => (T)Engine.Instantiate(original, parent, true, position, rotation);
-
-        public static Object Instantiate(Object original) => Engine.Instantiate(original, null, false, null, null);
-
         public static void Destroy(Object obj) => Destroy(obj, 0f);
 
         public static void Destroy(Object obj, float t)
@@ -81,12 +53,6 @@ namespace UnityEngine
                 Engine.DestroyLater(obj, Time.time + t);
             else
                 Engine.MarkForDestroy(obj);
-        }
-
-        public static void DestroyImmediate(Object obj)
-        {
-            if (obj)
-                Engine.DestroyNow(obj);
         }
 
         public static void DontDestroyOnLoad(Object target)
@@ -100,8 +66,6 @@ namespace UnityEngine
 
         public static T FindObjectOfType<T>(bool includeInactive) where T : Object
             => Engine.FindObjects(typeof(T), includeInactive).OfType<T>().FirstOrDefault();
-
-        public static Object FindObjectOfType(Type type) => Engine.FindObjects(type, false).FirstOrDefault();
 
         public static T[] FindObjectsOfType<T>() where T : Object => FindObjectsOfType<T>(false);
 

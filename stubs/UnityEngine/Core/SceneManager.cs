@@ -9,8 +9,7 @@ namespace UnityEngine.SceneManagement
 {
     public enum LoadSceneMode
     {
-        Single,
-        Additive
+        Single
     }
 
     public struct Scene
@@ -18,10 +17,6 @@ namespace UnityEngine.SceneManagement
         public string name { get; internal set; }
 
         public string path { get; internal set; }
-
-        public bool IsValid() => name != null;
-
-        public bool isLoaded => name != null;
     }
 
     public static class SceneManager

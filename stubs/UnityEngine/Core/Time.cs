@@ -8,12 +8,6 @@ namespace UnityEngine
 
         public static float deltaTime { get; private set; }
 
-        public static float unscaledDeltaTime => deltaTime;
-
-        public static float unscaledTime => time;
-
-        public static float realtimeSinceStartup => time;
-
         public static float timeScale { get; set; } = 1f;
 
         public static float fixedDeltaTime { get; set; } = 0.02f;

@@ -42,16 +42,6 @@ namespace UnityEngine.EventSystems
                 current = s_EventSystems.Count > 0 ? s_EventSystems[0] : null;
         }
 
-        /// <summary>True when the mouse pointer is over a UI object that takes raycasts.</summary>
-        public bool IsPointerOverGameObject() => IsPointerOverGameObject(-1);
-
-        public bool IsPointerOverGameObject(int pointerId)
-        {
-            var results = new List<RaycastResult>();
-            RaycastAll(new PointerEventData(this) { pointerId = pointerId, position = Input.mousePosition }, results);
-            return results.Count > 0;
-        }
-
         /// <summary>
         /// Lists the active UI objects under eventData.position, topmost (last in hierarchy order) first.
         /// An object takes raycasts when it has an enabled Graphic with raycastTarget, or an enabled component

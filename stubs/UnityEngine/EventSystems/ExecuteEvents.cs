@@ -16,12 +16,6 @@ namespace UnityEngine.EventSystems
             return valid;
         }
 
-        private static readonly EventFunction<IPointerEnterHandler> s_PointerEnterHandler =
-            (handler, data) => handler.OnPointerEnter(ValidateEventData<PointerEventData>(data));
-
-        private static readonly EventFunction<IPointerExitHandler> s_PointerExitHandler =
-            (handler, data) => handler.OnPointerExit(ValidateEventData<PointerEventData>(data));
-
         private static readonly EventFunction<IPointerDownHandler> s_PointerDownHandler =
             (handler, data) => handler.OnPointerDown(ValidateEventData<PointerEventData>(data));
 
@@ -42,10 +36,6 @@ namespace UnityEngine.EventSystems
 
         private static readonly EventFunction<IDropHandler> s_DropHandler =
             (handler, data) => handler.OnDrop(ValidateEventData<PointerEventData>(data));
-
-        public static EventFunction<IPointerEnterHandler> pointerEnterHandler => s_PointerEnterHandler;
-
-        public static EventFunction<IPointerExitHandler> pointerExitHandler => s_PointerExitHandler;
 
         public static EventFunction<IPointerDownHandler> pointerDownHandler => s_PointerDownHandler;
 

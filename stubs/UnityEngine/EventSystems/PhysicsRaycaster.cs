@@ -8,8 +8,6 @@ namespace UnityEngine.EventSystems
         [SerializeField]
         private LayerMask m_EventMask = -1;
 
-        public override Camera eventCamera => GetComponent<Camera>();
-
         public LayerMask eventMask
         {
             get => m_EventMask;

@@ -1,15 +1,11 @@
 // Stand-in for UnityEngine.EventSystems.PointerEventData, written for this project from the game's calls.
-using System.Collections.Generic;
-
 namespace UnityEngine.EventSystems
 {
     public class PointerEventData : BaseEventData
     {
         public enum InputButton
         {
-            Left = 0,
-            Right = 1,
-            Middle = 2
+            Left = 0
         }
 
         public PointerEventData(EventSystem eventSystem) : base(eventSystem)
@@ -27,19 +23,7 @@ namespace UnityEngine.EventSystems
             button = InputButton.Left;
         }
 
-        public GameObject pointerEnter { get; set; }
-
-        public GameObject lastPress { get; private set; }
-
-        public GameObject rawPointerPress { get; set; }
-
         public GameObject pointerDrag { get; set; }
-
-        public RaycastResult pointerCurrentRaycast { get; set; }
-
-        public RaycastResult pointerPressRaycast { get; set; }
-
-        public List<GameObject> hovered = new List<GameObject>();
 
         public bool eligibleForClick { get; set; }
 
@@ -62,21 +46,5 @@ namespace UnityEngine.EventSystems
         public bool dragging { get; set; }
 
         public InputButton button { get; set; }
-
-        public GameObject pointerPress
-        {
-            get => m_PointerPress;
-            set
-            {
-                if (m_PointerPress == value)
-                    return;
-                lastPress = m_PointerPress;
-                m_PointerPress = value;
-            }
-        }
-
-        private GameObject m_PointerPress;
-
-        public bool IsPointerMoving() => delta.sqrMagnitude > 0f;
     }
 }

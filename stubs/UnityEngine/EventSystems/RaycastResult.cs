@@ -11,8 +11,6 @@ namespace UnityEngine.EventSystems
             set => m_GameObject = value;
         }
 
-        public BaseRaycaster module;
-
         public float distance;
 
         public int index;
@@ -24,20 +22,6 @@ namespace UnityEngine.EventSystems
         public Vector3 worldNormal;
 
         public Vector2 screenPosition;
-
-        public bool isValid => module != null && gameObject != null;
-
-        public void Clear()
-        {
-            gameObject = null;
-            module = null;
-            distance = 0f;
-            index = 0;
-            depth = 0;
-            worldPosition = Vector3.zero;
-            worldNormal = Vector3.up;
-            screenPosition = Vector2.zero;
-        }
 
         public override string ToString() => gameObject == null ? "" : "Name: " + gameObject.name;
     }

@@ -8,8 +8,6 @@ namespace UnityEngine.Events
     {
         public void AddListener(UnityAction call) => AddCall(call);
 
-        public void RemoveListener(UnityAction call) => RemoveCall(call);
-
         public void Invoke()
         {
             foreach (var call in Snapshot())

@@ -63,7 +63,5 @@ namespace UnityEngine.Events
             public Object target;
             public string methodName;
         }
-
-        public void RemoveAllListeners() => Calls.Clear();
     }
 }

@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine.Input, written for this project from the game's calls. The host sets the state
-// (Host.SetMousePosition, PressMouse, ReleaseMouse, PressKey, ReleaseKey, BeginTouch, MoveTouch, EndTouch);
-// a press or release shows in the next frame the host runs, and the …Down / …Up answers, like the Began,
-// Moved and Ended touch phases, last that one frame.
+// (Host.SetMousePosition, PressMouse, PressKey, BeginTouch, MoveTouch); a press shows in the next frame the
+// host runs and is held from then on, and the …Down answers, like the Began and Moved touch phases, last that
+// one frame.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -9,23 +9,15 @@ namespace UnityEngine
 {
     public static class Input
     {
-        // The frame a press / release takes effect; -1 = never.
-        private struct Presses
-        {
-            public int press;
-            public int release;
-
-            public bool HeldAt(int frame) => press >= 0 && frame >= press && !(release >= press && frame >= release);
-        }
-
         private class TouchEntry
         {
             public Touch touch;
             public int frame;
         }
 
-        private static readonly Presses[] s_Mouse = NewMouse();
-        private static readonly Dictionary<KeyCode, Presses> s_Keys = new Dictionary<KeyCode, Presses>();
+        // The frame a press takes effect; -1 = never.
+        private static readonly int[] s_Mouse = { -1, -1, -1 };
+        private static readonly Dictionary<KeyCode, int> s_Keys = new Dictionary<KeyCode, int>();
         private static readonly List<TouchEntry> s_Touches = new List<TouchEntry>();
 
         static Input()
@@ -33,15 +25,13 @@ namespace UnityEngine
             Engine.OnReset += Reset;
         }
 
-        private static Presses[] NewMouse() => Enumerable.Range(0, 3).Select(_ => new Presses { press = -1, release = -1 }).ToArray();
-
         private static int NextFrame => Time.frameCount + 1;
 
         internal static void Reset()
         {
             mousePosition = Vector3.zero;
             for (int i = 0; i < s_Mouse.Length; i++)
-                s_Mouse[i] = new Presses { press = -1, release = -1 };
+                s_Mouse[i] = -1;
             s_Keys.Clear();
             s_Touches.Clear();
         }
@@ -50,63 +40,37 @@ namespace UnityEngine
 
         public static Vector3 mousePosition { get; internal set; }
 
-        public static bool GetMouseButton(int button) => Valid(button) && s_Mouse[button].HeldAt(Time.frameCount);
+        public static bool GetMouseButton(int button) => Valid(button) && s_Mouse[button] >= 0 && Time.frameCount >= s_Mouse[button];
 
-        public static bool GetMouseButtonDown(int button) => Valid(button) && s_Mouse[button].press == Time.frameCount;
-
-        public static bool GetMouseButtonUp(int button) => Valid(button) && s_Mouse[button].release == Time.frameCount;
+        public static bool GetMouseButtonDown(int button) => Valid(button) && s_Mouse[button] == Time.frameCount;
 
         private static bool Valid(int button) => button >= 0 && button < s_Mouse.Length;
 
         internal static void PressMouse(int button)
         {
-            if (!Valid(button) || s_Mouse[button].HeldAt(NextFrame))
+            if (!Valid(button) || s_Mouse[button] >= 0)
                 return;
-            s_Mouse[button].press = NextFrame;
-        }
-
-        internal static void ReleaseMouse(int button)
-        {
-            if (!Valid(button) || !s_Mouse[button].HeldAt(NextFrame))
-                return;
-            s_Mouse[button].release = NextFrame;
+            s_Mouse[button] = NextFrame;
         }
 
         // ---- keys ----
 
-        public static bool GetKey(KeyCode key) => s_Keys.TryGetValue(key, out var k) && k.HeldAt(Time.frameCount);
-
-        public static bool GetKeyDown(KeyCode key) => s_Keys.TryGetValue(key, out var k) && k.press == Time.frameCount;
-
-        public static bool GetKeyUp(KeyCode key) => s_Keys.TryGetValue(key, out var k) && k.release == Time.frameCount;
+        public static bool GetKeyDown(KeyCode key) => s_Keys.TryGetValue(key, out var frame) && frame == Time.frameCount;
 
         internal static void PressKey(KeyCode key)
         {
-            var k = s_Keys.TryGetValue(key, out var found) ? found : new Presses { press = -1, release = -1 };
-            if (k.HeldAt(NextFrame))
-                return;
-            k.press = NextFrame;
-            s_Keys[key] = k;
-        }
-
-        internal static void ReleaseKey(KeyCode key)
-        {
-            if (!s_Keys.TryGetValue(key, out var k) || !k.HeldAt(NextFrame))
-                return;
-            k.release = NextFrame;
-            s_Keys[key] = k;
+            if (!s_Keys.ContainsKey(key))
+                s_Keys[key] = NextFrame;
         }
 
         // ---- touches ----
 
-        /// <summary>The touches of this frame: a Began or Moved touch reads Stationary after its frame, an Ended
-        /// or Canceled one is gone.</summary>
+        /// <summary>The touches of this frame: a Began or Moved touch reads Stationary after its frame.</summary>
         public static Touch[] touches
         {
             get
             {
                 int frame = Time.frameCount;
-                s_Touches.RemoveAll(e => frame > e.frame && (e.touch.phase == TouchPhase.Ended || e.touch.phase == TouchPhase.Canceled));
                 var result = new List<Touch>();
                 foreach (var entry in s_Touches)
                 {
@@ -140,13 +104,6 @@ namespace UnityEngine
             touch.phase = phase;
             entry.touch = touch;
             entry.frame = NextFrame;
-        }
-
-        internal static void SetTouches(Touch[] touches)
-        {
-            s_Touches.Clear();
-            foreach (var touch in touches ?? new Touch[0])
-                s_Touches.Add(new TouchEntry { touch = touch, frame = NextFrame });
         }
     }
 }

@@ -21,12 +21,6 @@ namespace UnityEngine
             }
         }
 
-        // Float version: both bounds inclusive.
-        public static float Range(float minInclusive, float maxInclusive)
-        {
-            return minInclusive + (maxInclusive - minInclusive) * value;
-        }
-
         // Int version: max exclusive; swapped bounds give a value in (max, min].
         public static int Range(int minInclusive, int maxExclusive)
         {

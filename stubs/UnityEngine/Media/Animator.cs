@@ -103,8 +103,6 @@ namespace UnityEngine
 
         public int layerCount => m_Layers.Count;
 
-        public string GetLayerName(int layerIndex) => layerIndex >= 0 && layerIndex < m_Layers.Count ? m_Layers[layerIndex].name : null;
-
         /// <summary>The index of the layer with that name, or -1.</summary>
         public int GetLayerIndex(string layerName) => m_Layers.FindIndex(l => l.name == layerName);
 
@@ -239,22 +237,8 @@ namespace UnityEngine
 
         public void SetInteger(string name, int value) => _parameters[StringToHash(name)] = value;
 
-        public void SetInteger(int id, int value) => _parameters[id] = value;
-
         public int GetInteger(string name) => GetInteger(StringToHash(name));
 
         public int GetInteger(int id) => _parameters.TryGetValue(id, out var value) && value is int i ? i : 0;
-
-        public void SetFloat(string name, float value) => _parameters[StringToHash(name)] = value;
-
-        public float GetFloat(string name) => _parameters.TryGetValue(StringToHash(name), out var value) && value is float f ? f : 0f;
-
-        public void SetBool(string name, bool value) => _parameters[StringToHash(name)] = value;
-
-        public bool GetBool(string name) => _parameters.TryGetValue(StringToHash(name), out var value) && value is bool b && b;
-
-        public void SetTrigger(string name) => _parameters[StringToHash(name)] = true;
-
-        public void ResetTrigger(string name) => _parameters.Remove(StringToHash(name));
     }
 }

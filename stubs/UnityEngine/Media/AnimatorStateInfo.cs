@@ -23,8 +23,6 @@ namespace UnityEngine
             return hash == m_FullPath || hash == m_Name;
         }
 
-        public int fullPathHash => m_FullPath;
-
         public int shortNameHash => m_Name;
 
         /// <summary>Time in the state as a fraction of its length: the integer part counts the loops done.</summary>

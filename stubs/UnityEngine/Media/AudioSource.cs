@@ -11,9 +11,6 @@ namespace UnityEngine
         private AudioClip m_Clip;
 
         [SerializeField]
-        private float m_Volume = 1f;
-
-        [SerializeField]
         private bool m_Loop;
 
         [SerializeField]
@@ -37,12 +34,6 @@ namespace UnityEngine
             set => m_Clip = value;
         }
 
-        public float volume
-        {
-            get => m_Volume;
-            set => m_Volume = Mathf.Clamp01(value);
-        }
-
         public bool loop
         {
             get => m_Loop;
@@ -53,20 +44,6 @@ namespace UnityEngine
         {
             get => m_Mute;
             set => m_Mute = value;
-        }
-
-        /// <summary>Plays the clip when the source becomes enabled (default true, as in Unity).</summary>
-        public bool playOnAwake
-        {
-            get => m_PlayOnAwake;
-            set => m_PlayOnAwake = value;
-        }
-
-        /// <summary>Playback position of the clip in seconds.</summary>
-        public float time
-        {
-            get => _time;
-            set => _time = Mathf.Max(0f, value);
         }
 
         /// <summary>True while the clip or a one-shot is playing.</summary>
@@ -86,8 +63,6 @@ namespace UnityEngine
             _time = 0f;
             _oneShotsLeft.Clear();
         }
-
-        public void Pause() => _playing = false;
 
         public void PlayOneShot(AudioClip clip) => PlayOneShot(clip, 1f);
 

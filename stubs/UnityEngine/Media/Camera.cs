@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Camera, written for this project from the game's calls: the main camera and the
-// projection maths between world and screen (perspective or orthographic, over the whole Screen).
+// projection maths between world and screen (perspective, over the whole Screen).
 using System.Linq;
 
 namespace UnityEngine
@@ -8,18 +8,6 @@ namespace UnityEngine
     {
         [SerializeField]
         private float m_FieldOfView = 60f;
-
-        [SerializeField]
-        private float m_NearClipPlane = 0.3f;
-
-        [SerializeField]
-        private float m_FarClipPlane = 1000f;
-
-        [SerializeField]
-        private bool m_Orthographic;
-
-        [SerializeField]
-        private float m_OrthographicSize = 5f;
 
         /// <summary>The first enabled camera in the scene tagged "MainCamera" (or whose object is named
         /// "Main Camera"), else null.</summary>
@@ -40,39 +28,14 @@ namespace UnityEngine
             set => m_FieldOfView = Mathf.Clamp(value, 0.00001f, 179f);
         }
 
-        public float nearClipPlane
-        {
-            get => m_NearClipPlane;
-            set => m_NearClipPlane = value;
-        }
-
-        public float farClipPlane
-        {
-            get => m_FarClipPlane;
-            set => m_FarClipPlane = value;
-        }
-
-        public bool orthographic
-        {
-            get => m_Orthographic;
-            set => m_Orthographic = value;
-        }
-
-        /// <summary>Half the vertical size of the view in orthographic mode, in world units.</summary>
-        public float orthographicSize
-        {
-            get => m_OrthographicSize;
-            set => m_OrthographicSize = value;
-        }
-
         public int pixelWidth => Screen.width;
 
         public int pixelHeight => Screen.height;
 
         public float aspect => pixelHeight > 0 ? (float)pixelWidth / pixelHeight : 1f;
 
-        // Half the view's height and width at distance 1 (perspective) or in world units (orthographic).
-        private float HalfHeight(float distance) => m_Orthographic ? m_OrthographicSize : distance * Mathf.Tan(m_FieldOfView * 0.5f * Mathf.Deg2Rad);
+        // Half the view's height at a distance.
+        private float HalfHeight(float distance) => distance * Mathf.Tan(m_FieldOfView * 0.5f * Mathf.Deg2Rad);
 
         /// <summary>Screen position in pixels (origin bottom-left) of a world point; z is its distance along the
         /// camera's forward axis, negative for a point behind the camera.</summary>

@@ -7,8 +7,6 @@ namespace UnityEngine
 
         public bool isPlaying => _playing;
 
-        public bool isStopped => !_playing;
-
         /// <summary>Starts emitting (with the particle systems below it, by default).</summary>
         public void Play(bool withChildren = true)
         {

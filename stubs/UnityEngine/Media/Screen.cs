@@ -41,12 +41,6 @@ namespace UnityEngine
             internal set => s_SafeArea = value;
         }
 
-        internal static void ClearSafeArea() => s_SafeArea = null;
-
-        /// <summary>The display's native resolution.</summary>
-        public static Resolution currentResolution =>
-            new Resolution { width = DisplayWidth, height = DisplayHeight, refreshRate = DisplayRefreshRate };
-
         /// <summary>The full-screen resolutions the display supports, smallest first.</summary>
         public static Resolution[] resolutions
         {
@@ -67,14 +61,8 @@ namespace UnityEngine
             set => fullScreenMode = value ? FullScreenMode.FullScreenWindow : FullScreenMode.Windowed;
         }
 
-        public static void SetResolution(int width, int height, bool fullscreen) =>
-            SetResolution(width, height, fullscreen ? FullScreenMode.FullScreenWindow : FullScreenMode.Windowed, 0);
-
         public static void SetResolution(int width, int height, bool fullscreen, int preferredRefreshRate) =>
             SetResolution(width, height, fullscreen ? FullScreenMode.FullScreenWindow : FullScreenMode.Windowed, preferredRefreshRate);
-
-        public static void SetResolution(int width, int height, FullScreenMode fullscreenMode) =>
-            SetResolution(width, height, fullscreenMode, 0);
 
         public static void SetResolution(int width, int height, FullScreenMode fullscreenMode, int preferredRefreshRate)
         {

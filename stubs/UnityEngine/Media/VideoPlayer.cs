@@ -74,17 +74,8 @@ namespace UnityEngine.Video
             set => m_TargetTexture = value;
         }
 
-        public bool isPrepared => _prepared;
-
         /// <summary>True from Play until Pause, Stop or the end of a clip that does not loop.</summary>
         public bool isPlaying => _playing;
-
-        /// <summary>Playback position in seconds.</summary>
-        public double time
-        {
-            get => _time;
-            set => _time = Math.Max(0, value);
-        }
 
         private double length => m_Clip != null ? m_Clip.length : 0;
 

@@ -19,18 +19,9 @@ namespace UnityEngine
 
         private int m_Mask;
 
-        public int value
-        {
-            get => m_Mask;
-            set => m_Mask = value;
-        }
-
         public static implicit operator int(LayerMask mask) => mask.m_Mask;
 
         public static implicit operator LayerMask(int intVal) => new LayerMask { m_Mask = intVal };
-
-        /// <summary>The name of a layer, or "" when the layer has none.</summary>
-        public static string LayerToName(int layer) => s_Layers.TryGetValue(layer, out var name) ? name : "";
 
         /// <summary>The index of a named layer, or -1.</summary>
         public static int NameToLayer(string layerName)
@@ -39,19 +30,6 @@ namespace UnityEngine
                 if (pair.Value == layerName)
                     return pair.Key;
             return -1;
-        }
-
-        /// <summary>The mask of the named layers (unknown names are left out).</summary>
-        public static int GetMask(params string[] layerNames)
-        {
-            int mask = 0;
-            foreach (var layerName in layerNames ?? new string[0])
-            {
-                int layer = NameToLayer(layerName);
-                if (layer >= 0)
-                    mask |= 1 << layer;
-            }
-            return mask;
         }
     }
 }

@@ -1,11 +1,9 @@
-// Stand-in for UnityEngine.RenderTexture, written for this project from the game's calls: size, depth and
-// whether it has been created (Create) or released (Release).
+// Stand-in for UnityEngine.RenderTexture, written for this project from the game's calls: size and depth;
+// there is no GPU memory to create or release.
 namespace UnityEngine
 {
     public class RenderTexture : Texture
     {
-        private bool _created;
-
         public RenderTexture(int width, int height, int depth)
         {
             this.width = width;
@@ -15,14 +13,10 @@ namespace UnityEngine
 
         public int depth { get; set; }
 
-        public bool Create()
+        public bool Create() => true;
+
+        public void Release()
         {
-            _created = true;
-            return true;
         }
-
-        public void Release() => _created = false;
-
-        public bool IsCreated() => _created;
     }
 }

@@ -7,26 +7,7 @@ namespace UnityEngine
         [SerializeField]
         private Material m_SharedMaterial;
 
-        [SerializeField]
-        private bool m_Enabled = true;
-
         private Material _instance;
-
-        public bool enabled
-        {
-            get => m_Enabled;
-            set => m_Enabled = value;
-        }
-
-        public Material sharedMaterial
-        {
-            get => m_SharedMaterial;
-            set
-            {
-                m_SharedMaterial = value;
-                _instance = null;
-            }
-        }
 
         public Material material
         {

@@ -22,16 +22,6 @@ namespace UnityEngine.UI
         [SerializeField]
         private float m_AspectRatio = 1f;
 
-        public AspectMode aspectMode
-        {
-            get => m_AspectMode;
-            set
-            {
-                m_AspectMode = value;
-                UpdateRect();
-            }
-        }
-
         public float aspectRatio
         {
             get => m_AspectRatio;

@@ -17,18 +17,5 @@ namespace UnityEngine.UI
             get => m_Spacing;
             set => m_Spacing = value;
         }
-
-        /// <summary>Whether the group sets its children's widths to their layout widths.</summary>
-        public bool childControlWidth
-        {
-            get => m_ChildControlWidth;
-            set => m_ChildControlWidth = value;
-        }
-
-        public bool childControlHeight
-        {
-            get => m_ChildControlHeight;
-            set => m_ChildControlHeight = value;
-        }
     }
 }

@@ -22,26 +22,12 @@ namespace UnityEngine.UI
         private float m_PreferredHeight = -1f;
 
         [SerializeField]
-        private float m_FlexibleWidth = -1f;
-
-        [SerializeField]
-        private float m_FlexibleHeight = -1f;
-
-        [SerializeField]
         private int m_LayoutPriority = 1;
 
         public virtual bool ignoreLayout
         {
             get => m_IgnoreLayout;
             set => m_IgnoreLayout = value;
-        }
-
-        public virtual void CalculateLayoutInputHorizontal()
-        {
-        }
-
-        public virtual void CalculateLayoutInputVertical()
-        {
         }
 
         public virtual float minWidth
@@ -66,18 +52,6 @@ namespace UnityEngine.UI
         {
             get => m_PreferredHeight;
             set => m_PreferredHeight = value;
-        }
-
-        public virtual float flexibleWidth
-        {
-            get => m_FlexibleWidth;
-            set => m_FlexibleWidth = value;
-        }
-
-        public virtual float flexibleHeight
-        {
-            get => m_FlexibleHeight;
-            set => m_FlexibleHeight = value;
         }
 
         public virtual int layoutPriority

@@ -22,14 +22,6 @@ namespace UnityEngine
         {
         }
 
-        public RectOffset(int left, int right, int top, int bottom)
-        {
-            m_Left = left;
-            m_Right = right;
-            m_Top = top;
-            m_Bottom = bottom;
-        }
-
         public int left
         {
             get => m_Left;
@@ -55,8 +47,6 @@ namespace UnityEngine
         }
 
         public int horizontal => m_Left + m_Right;
-
-        public int vertical => m_Top + m_Bottom;
 
         public override string ToString() => $"RectOffset (l:{left} r:{right} t:{top} b:{bottom})";
     }
