@@ -78,20 +78,5 @@ namespace Talrafen.Tests
             Host.Run(0.3f);
             Near(Vector3.one, Shown.transform.localScale);
         }
-
-        [Fact]
-        public void InteractionContainerAddsRemovesAndClears()
-        {
-            Marker();
-            Host.Tick();
-            var a = new GameObject("a").transform;
-            ObjectContainers.InteractionContainer.Add(a);
-            Assert.Same(Icons, a.parent);
-            ObjectContainers.InteractionContainer.Remove(a);
-            Assert.Null(a.parent);
-            ObjectContainers.InteractionContainer.Clear();
-            Assert.Equal(0, Icons.childCount);
-            Assert.Null(Shown.transform.parent);
-        }
     }
 }

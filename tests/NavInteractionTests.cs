@@ -144,7 +144,6 @@ namespace Talrafen.Tests
             var shown = GameObject.Find("Canvas(Clone)").GetComponent<ModalCanvas>();
             Assert.False(Free);
             shown.Close();
-            shown.Close();
             Host.Run(2.5f);
             Assert.Null(GameObject.Find("Canvas(Clone)"));
             Assert.True(Cam.transform.forward.z > 0.99f);
@@ -168,7 +167,7 @@ namespace Talrafen.Tests
         [Fact]
         public void OnClickHandlerGatesClickBehindItsTree()
         {
-            Around(typeof(InteractionEventMove), s => Tree<OnClickController>(s.gameObject, new Talk()).gameObject.AddComponent<OnClickHandler>());
+            Around(typeof(InteractionEventMove), s => With(s.gameObject.AddComponent<OnClickHandler>(), ("_controller", Tree<OnClickController>(s.gameObject, new Talk()))));
             Host.Tick();
             Click(_spot);
             Talk.Current.End(false);

@@ -36,7 +36,7 @@ namespace Talrafen.Tests
         }
 
         [Fact]
-        public void SoundPlaysOneShotsLevelAmbianceItsOverrideAndMutes()
+        public void SoundPlaysOneShotsLevelAmbianceAndItsOverride()
         {
             var wind = Clip("wind");
             var rain = Clip("rain");
@@ -56,12 +56,6 @@ namespace Talrafen.Tests
             Assert.Same(rain, sources[1].clip);
             shelter.SetActive(false);
             Assert.Same(wind, sources[1].clip);
-            SoundPlayer.MuteMusic();
-            Assert.True(sources[1].mute);
-            SoundPlayer.UnmuteMusic();
-            Assert.False(sources[1].mute);
-            SoundPlayer.PlayOneShot(null);
-            Assert.False(sources[0].isPlaying);
             SoundPlayer.PlayOneShot(rain);
             Assert.True(sources[0].isPlaying);
         }

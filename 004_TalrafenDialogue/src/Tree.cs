@@ -12,10 +12,6 @@ namespace Talrafen.Dialogue
 
         public void RegisterCleanup(IDialogueCleanup cleanup)
         {
-            if (cleanup == null || _cleanups.Contains(cleanup))
-            {
-                return;
-            }
             _cleanups.Add(cleanup);
         }
 

@@ -16,15 +16,14 @@ public class OnClickHandler : MonoBehaviour
     /// </summary>
     public bool OnClick(Hotspot hotspot)
     {
-        var controller = _controller ? _controller : GetComponent<OnClickController>();
-        if (!controller)
+        if (!_controller)
         {
             return true;
         }
 
-        if (!controller.isRunning)
+        if (!_controller.isRunning)
         {
-            controller.StartBehaviour(Graph.UpdateMode.NormalUpdate, (bool success) =>
+            _controller.StartBehaviour(Graph.UpdateMode.NormalUpdate, (bool success) =>
             {
                 if (success)
                 {

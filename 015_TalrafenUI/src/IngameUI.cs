@@ -14,15 +14,6 @@ namespace Talrafen.UI
             _instance = this;
         }
 
-        // Hiding deactivates this object, so it stays registered until it is destroyed.
-        private void OnDestroy()
-        {
-            if (_instance == this)
-            {
-                _instance = null;
-            }
-        }
-
         public static void SetVisibility(bool visible)
         {
             if (_instance)

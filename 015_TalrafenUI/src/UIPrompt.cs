@@ -18,7 +18,6 @@ namespace Talrafen.UI
 
         private Action _onYes;
         private Action _onNo;
-        private bool _answered;
 
         private void Awake()
         {
@@ -33,7 +32,6 @@ namespace Talrafen.UI
             _noText.text = no;
             _onYes = onYes;
             _onNo = onNo;
-            _answered = false;
         }
 
         private void OnYes()
@@ -48,13 +46,6 @@ namespace Talrafen.UI
 
         private void Answer(Action callback)
         {
-            // Destroy waits for the end of the frame; a second click before then is ignored.
-            if (_answered)
-            {
-                return;
-            }
-            _answered = true;
-
             Destroy(gameObject);
             callback?.Invoke();
         }

@@ -12,7 +12,6 @@ namespace Talrafen.Navigation
 		void Clicked(IHotspot hotspot);
 		void MoveTo(IHotspot hotspot, bool backwards = false);
 		void TeleportTo(IHotspot hotspot, bool skipRotation);
-		void SetStateForAll(HotspotState state);
 		void PushHistory(IHotspot hotspot);
 		IHotspot PopHistory();
 		void ClearHistory();

@@ -9,7 +9,6 @@ namespace Talrafen.Navigation
 	public interface IPlayerMovementController
 	{
 		void Register(IPlayerMovement playerMovement);
-		void MoveTo(Vector3 vector, float speedFactor = 1, RotationType rotationType = RotationType.Path, Vector3 rotationVector = default, Action onFinish = null);
 		void MoveAlong(Vector3 vector, BezierSolution.BezierSpline path, bool invertedMovement = false, float speedFactor = 1, RotationType rotationType = RotationType.Path, Vector3 rotationVector = default, Action onFinish = null);
 		void OnFinish();
 		void TeleportTo(Vector3 vector, Vector3 rotationVector = default);

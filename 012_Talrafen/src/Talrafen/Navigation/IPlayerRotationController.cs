@@ -9,7 +9,6 @@ namespace Talrafen.Navigation
 	{
 		void Register(IPlayerRotation playerRotation);
 		void SetForward(Vector3 target);
-		void RotateTowardsForward(Vector3 target);
 		Vector3 GetForward();
 	}
 }

@@ -29,9 +29,6 @@ namespace Talrafen.Navigation
 
 		private void OnClose()
 		{
-			// Already closed: the history entry has been used.
-			if (!_overlay)
-				return;
 			HotspotManager.MoveTo(HotspotManager.PopHistory(), true);
 		}
 
