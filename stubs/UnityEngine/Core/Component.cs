@@ -24,8 +24,6 @@ namespace UnityEngine
 
         internal virtual bool IsEnabled => true;
 
-        public bool CompareTag(string tag) => owner.CompareTag(tag);
-
         public T GetComponent<T>() => owner.GetComponent<T>();
 
         public T[] GetComponents<T>() => owner.GetComponents<T>();

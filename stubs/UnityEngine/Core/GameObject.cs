@@ -48,8 +48,6 @@ namespace UnityEngine
             Engine.Refresh(this);
         }
 
-        public bool CompareTag(string tag) => this.tag == tag;
-
         internal void ReplaceTransform(Transform replacement) => _transform = replacement;
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));

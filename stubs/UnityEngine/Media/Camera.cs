@@ -16,7 +16,7 @@ namespace UnityEngine
             get
             {
                 var cameras = FindObjectsOfType<Camera>().Where(c => c.isActiveAndEnabled).ToList();
-                return cameras.FirstOrDefault(c => c.CompareTag("MainCamera"))
+                return cameras.FirstOrDefault(c => c.gameObject.tag == "MainCamera")
                     ?? cameras.FirstOrDefault(c => c.gameObject.name == "Main Camera");
             }
         }
