@@ -34,6 +34,11 @@ namespace Talrafen.Tests
                     Host.PressMouse();
                 Host.Tick();
             }
+            if (touch)
+                Host.EndTouch(0);
+            else
+                Host.ReleaseMouse();
+            Host.Tick();
         }
 
         [Theory]
@@ -45,8 +50,12 @@ namespace Talrafen.Tests
             Host.Tick();
             Drag(touch, new Vector2(500, 500), new Vector2(1040, 500));
             Assert.Equal(312f, Cam.transform.eulerAngles.y, 2);
-            Drag(touch, new Vector2(1040, 2500));
+            Host.SetMousePosition(new Vector2(1800, 500));
+            Host.Tick();
+            Assert.Equal(312f, Cam.transform.eulerAngles.y, 2);
+            Drag(touch, new Vector2(500, 500), new Vector2(500, 2500));
             Assert.Equal(80f, Cam.transform.eulerAngles.x, 2);
+            Assert.Equal(312f, Cam.transform.eulerAngles.y, 2);
         }
 
         [Fact]
@@ -73,7 +82,7 @@ namespace Talrafen.Tests
             Drag(false, new Vector2(100, 500), new Vector2(700, 500));
             Assert.Equal(247.5f, Cam.transform.eulerAngles.y, 2);
             Assert.NotNull(GameObject.Find("Tutorial(Clone)"));
-            Drag(false, new Vector2(1300, 500));
+            Drag(false, new Vector2(700, 500), new Vector2(1300, 500));
             Host.Run(0.6f);
             Assert.Equal(135f, Cam.transform.eulerAngles.y, 2);
             Assert.Null(GameObject.Find("Tutorial(Clone)"));

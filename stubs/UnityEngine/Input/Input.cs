@@ -1,7 +1,8 @@
 // Stand-in for UnityEngine.Input, written for this project from the game's calls. The host sets the state
-// (Host.SetMousePosition, PressMouse, PressKey, BeginTouch, MoveTouch); a press shows in the next frame the
-// host runs and is held from then on, and the …Down answers, like the Began and Moved touch phases, last that
-// one frame.
+// (Host.SetMousePosition, PressMouse, ReleaseMouse, PressKey, BeginTouch, MoveTouch, EndTouch); a press or
+// release shows in the next frame the host runs, a mouse button is held from its press to its release, and the
+// …Down answers, like the Began, Moved and Ended touch phases, last that one frame. A key press is its Down
+// frame alone; pressed again, it shows Down again.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -15,8 +16,9 @@ namespace UnityEngine
             public int frame;
         }
 
-        // The frame a press takes effect; -1 = never.
+        // The frame a press / release takes effect; -1 = never.
         private static readonly int[] s_Mouse = { -1, -1, -1 };
+        private static readonly int[] s_MouseRelease = { -1, -1, -1 };
         private static readonly Dictionary<KeyCode, int> s_Keys = new Dictionary<KeyCode, int>();
         private static readonly List<TouchEntry> s_Touches = new List<TouchEntry>();
 
@@ -31,7 +33,7 @@ namespace UnityEngine
         {
             mousePosition = Vector3.zero;
             for (int i = 0; i < s_Mouse.Length; i++)
-                s_Mouse[i] = -1;
+                s_Mouse[i] = s_MouseRelease[i] = -1;
             s_Keys.Clear();
             s_Touches.Clear();
         }
@@ -40,17 +42,27 @@ namespace UnityEngine
 
         public static Vector3 mousePosition { get; internal set; }
 
-        public static bool GetMouseButton(int button) => Valid(button) && s_Mouse[button] >= 0 && Time.frameCount >= s_Mouse[button];
+        public static bool GetMouseButton(int button) => Valid(button) && Held(button, Time.frameCount);
 
         public static bool GetMouseButtonDown(int button) => Valid(button) && s_Mouse[button] == Time.frameCount;
 
         private static bool Valid(int button) => button >= 0 && button < s_Mouse.Length;
 
+        private static bool Held(int button, int frame) =>
+            s_Mouse[button] >= 0 && frame >= s_Mouse[button] && !(s_MouseRelease[button] >= 0 && frame >= s_MouseRelease[button]);
+
         internal static void PressMouse(int button)
         {
-            if (!Valid(button) || s_Mouse[button] >= 0)
+            if (!Valid(button) || Held(button, NextFrame))
                 return;
             s_Mouse[button] = NextFrame;
+            s_MouseRelease[button] = -1;
+        }
+
+        internal static void ReleaseMouse(int button)
+        {
+            if (Valid(button) && Held(button, NextFrame))
+                s_MouseRelease[button] = NextFrame;
         }
 
         // ---- keys ----
@@ -59,18 +71,19 @@ namespace UnityEngine
 
         internal static void PressKey(KeyCode key)
         {
-            if (!s_Keys.ContainsKey(key))
-                s_Keys[key] = NextFrame;
+            s_Keys[key] = NextFrame;
         }
 
         // ---- touches ----
 
-        /// <summary>The touches of this frame: a Began or Moved touch reads Stationary after its frame.</summary>
+        /// <summary>The touches of this frame: a Began or Moved touch reads Stationary after its frame, an Ended
+        /// one is gone.</summary>
         public static Touch[] touches
         {
             get
             {
                 int frame = Time.frameCount;
+                s_Touches.RemoveAll(e => frame > e.frame && e.touch.phase == TouchPhase.Ended);
                 var result = new List<Touch>();
                 foreach (var entry in s_Touches)
                 {
