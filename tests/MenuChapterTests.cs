@@ -51,6 +51,11 @@ namespace Talrafen.Tests
             SaveGame.CompleteEpisode(_e1);
             screen.Show();
             True(Shown(buttons[1], "playButton") && !Shown(buttons[1], "locked") && Get<Image>(buttons[1], "image").sprite == _e2.Icon);
+
+            var soon = Build<ChapterScreen>(null, ("_episodes", Episodes(_e2)), ("_chapterButtonPrefab", Prefab<ChapterButton>("Soon", ("isLocked", true))));
+            soon.Show();
+            var soonButton = soon.GetComponentInChildren<ChapterButton>();
+            True(Shown(soonButton, "comingSoon") && !Shown(soonButton, "playButton"));
         }
 
         [Fact]

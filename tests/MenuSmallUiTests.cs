@@ -135,6 +135,10 @@ namespace Talrafen.Tests
             unskippable.SkipVideo();
             True(Logged(LogType.Warning, "not set to skippable") && !Shown(unskippable, "skipButton"));
             True(Shown(unskippable) && MusicMuted && Get<VideoPlayer>(unskippable, "videoPlayer").isPlaying);
+
+            var kept = Build<VideoContainer>(null, ("videoClip", new VideoClip("clip", 2)), ("disableOnDone", false));
+            Host.Run(2.1f);
+            True(Shown(kept) && !Shown(kept, "skipButton"));
         }
 
         [Fact]

@@ -109,6 +109,17 @@ namespace Talrafen.Tests
         }
 
         [Fact]
+        public void TakingWordsOutOfTheTextKeepsItsLineBreak()
+        {
+            Build();
+            var dragArea = _game.transform.Find("Cloze/DragArea").GetComponent<LayoutGroupManager>();
+            for (int i = 0; i < 2; i++)
+                _text.GetComponent<FlowGridLayout>().RemoveItemTo((RectTransform)_text.GetChild(0).GetChild(0), dragArea);
+            Host.Tick();
+            Assert.Equal(new[] { 3, 3 }, _text.Cast<Transform>().Select(row => row.childCount));
+        }
+
+        [Fact]
         public void WordsInTheWrongGapsAreRedAndScoreZero()
         {
             Build();

@@ -108,6 +108,17 @@ namespace Talrafen.Tests
         }
 
         [Fact]
+        public void TakingWordsOutOfTheTextKeepsItsLineBreak()
+        {
+            Build();
+            var dragArea = _game.transform.Find("DragArea").GetComponent<LayoutGroupManager>();
+            for (int i = 0; i < 2; i++)
+                _text.GetComponent<FlowGridLayoutTelsavan>().RemoveItemTo((RectTransform)_text.GetChild(0).GetChild(0), dragArea);
+            Host.Tick();
+            Assert.Equal(new[] { 3, 3 }, _text.Cast<Transform>().Select(row => row.childCount));
+        }
+
+        [Fact]
         public void FullGapSendsItsWordBackAndWrongFillingLoses()
         {
             Build();

@@ -90,6 +90,8 @@ namespace Talrafen.Tests
             dialog.OnDialogClick();
             Assert.Equal(1, _done);
             Assert.False(dialog.gameObject.activeSelf);
+            dialog.gameObject.SetActive(true);
+            Assert.Equal(("Webby", "Hello"), (Text("Name"), Text("Message")));
         }
 
         [Theory]

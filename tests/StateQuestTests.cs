@@ -82,6 +82,30 @@ namespace Talrafen.Tests
             Assert.Equal((QState.Failed, false), (Get(f), IsActive(f)));
         }
 
+        private class HearsOnce : AbstractGameStateQuestChangeListener
+        {
+            public int Heard;
+
+            public override void OnQuestChange(GameStateQuest quest, Status status)
+            {
+                Heard++;
+                OnDestroy();
+            }
+
+            public override void OnAllQuestsChanged() { }
+        }
+
+        [Fact]
+        public void ListenerLeavingWhileNotifiedLetsTheNextOneHear()
+        {
+            var first = Build<HearsOnce>();
+            var second = Build<HearsOnce>();
+            var q = Quest("q");
+            StartQuest(q);
+            CompleteQuest(q);
+            Assert.Equal((1, 1), (first.Heard, second.Heard));
+        }
+
         [Fact]
         public void SetQuestCompletedCompletesOnStart()
         {

@@ -160,7 +160,7 @@ namespace Talrafen.Tests
             var poster = Asset<Media>("poster");
             var database = Host.Asset<GameStateDatabase>("db", ("_booleans", new List<GameStateBool> { _flag }),
                 ("_integers", new List<GameStateInt> { count }), ("_enumerations", new List<GameStateEnum> { mood }),
-                ("_items", new List<GameStateItem> { key }), ("_quests", new List<Quests> { sub, main, side }),
+                ("_items", new List<GameStateItem> { key }), ("_quests", new List<Quests> { sub, main, side, Quest("gone") }),
                 ("_characters", new List<GameStateCharacter> { hero }), ("_mediaBrowserEntries", new List<Media> { poster }));
             GameStateBool.Set(_flag, true);
             GameStateInt.Set(count, 7);
@@ -183,7 +183,9 @@ namespace Talrafen.Tests
             GS.Clear();
             Assert.Equal((false, false), (flagShown.gameObject.activeSelf, keyShown.gameObject.activeSelf));
             Assert.Equal((0, 0, Quests.State.NotStarted, 0), (GS.Get(count), GS.Get(hero), Quests.Get(sub), Quests.CompletedSideQuests));
-            GS.Restore(save.ToString(), database);
+            var old = (JObject)save.DeepClone();
+            old["Quests"]["gone"] = null;
+            GS.Restore(old.ToString(), database);
 
             Assert.Equal((1, 7, 2, 1, 1, 1), (GS.Get(_flag), GS.Get(count), GS.Get(mood), GS.Get(key), GS.Get(hero), GS.Get(poster)));
             Assert.Equal((true, true, Quests.State.Completed, 1), (Quests.IsActive(main), Quests.IsActive(sub), Quests.Get(side), Quests.CompletedSideQuests));

@@ -20,19 +20,19 @@ namespace Talrafen.GameState
         {
             GameStateQuest.CheckQuestItemState(item, itemState.state);
 
-            var size = _itemListeners.Count;
-            for (var i = 0; i < size; ++i)
+            var listeners = _itemListeners.ToArray();
+            for (var i = 0; i < listeners.Length; ++i)
             {
-                _itemListeners[i].OnItemChange(item, itemState);
+                listeners[i].OnItemChange(item, itemState);
             }
         }
 
         internal static void NotifyAll()
         {
-            var size = _itemListeners.Count;
-            for (var i = 0; i < size; ++i)
+            var listeners = _itemListeners.ToArray();
+            for (var i = 0; i < listeners.Length; ++i)
             {
-                _itemListeners[i].OnAllItemsChanged();
+                listeners[i].OnAllItemsChanged();
             }
         }
     }

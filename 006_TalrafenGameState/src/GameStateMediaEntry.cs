@@ -14,10 +14,10 @@ namespace Talrafen.GameState
 
         internal static void NotifyQuestListeners(GameStateMediaBrowser variable, GameStateMediaBrowser.Status status)
         {
-            var size = _listeners.Count;
-            for (var i = 0; i < size; ++i)
+            var listeners = _listeners.ToArray();
+            for (var i = 0; i < listeners.Length; ++i)
             {
-                _listeners[i].OnMediaBrowserEntry(variable, status);
+                listeners[i].OnMediaBrowserEntry(variable, status);
             }
         }
 

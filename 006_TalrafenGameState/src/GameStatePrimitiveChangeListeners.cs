@@ -35,9 +35,10 @@ namespace Talrafen.GameState
 		/// </summary>
 		internal static void Notify()
 		{
-			for (var i = 0; i < _listeners.Count; i++)
+			var listeners = _listeners.ToArray();
+			for (var i = 0; i < listeners.Length; i++)
 			{
-				_listeners[i].OnChange();
+				listeners[i].OnChange();
 			}
 		}
 	}

@@ -49,7 +49,7 @@ namespace Talrafen.GameState
             _dictionary.Clear();
             foreach (var keyValuePair in obj)
             {
-                if (keyValuePair.Value == null) //neccessary guard clause falls man nen alten Spiststand öffnet, bei dem in nem ListDictionary items gens abgelaufen sind
+                if (keyValuePair.Value == null || keyValuePair.Value.Type == JTokenType.Null) //neccessary guard clause falls man nen alten Spiststand öffnet, bei dem in nem ListDictionary items gens abgelaufen sind
                 {
                     continue; 
                 }

@@ -283,6 +283,7 @@ namespace Talrafen.GameState
 
             if (SaveData._dictionary.TryGetValue(variable, out var status) && SaveData._dictionary.Remove(variable))
             {
+                status.State = State.NotStarted;
                 GameStateQuestChangeListeners.NotifyQuestListeners(variable, status);
             }
         }

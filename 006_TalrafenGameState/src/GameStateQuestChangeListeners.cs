@@ -16,10 +16,10 @@ namespace Talrafen.GameState
 
         internal static void NotifyQuestListeners(GameStateQuest variable, GameStateQuest.Status status)
         {
-            var size = _questListeners.Count;
-            for (var i = 0; i < size; ++i)
+            var listeners = _questListeners.ToArray();
+            for (var i = 0; i < listeners.Length; ++i)
             {
-                _questListeners[i].OnQuestChange(variable, status);
+                listeners[i].OnQuestChange(variable, status);
             }
         }
 

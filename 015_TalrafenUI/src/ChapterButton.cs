@@ -75,6 +75,8 @@ namespace Talrafen.UI
 
         public void SetState(State state)
         {
+            if (isLocked)
+                state = State.ComingSoon;
             // Every element is hidden first so the states below never overlap.
             locked.SetActive(false);
             comingSoon.SetActive(false);

@@ -44,7 +44,7 @@ namespace Talrafen.UI
             Vector2 diff = currentMousePosition - lastMousePosition;
             RectTransform rect = _rectTransform;
             Vector3 position = rect.position;
-            rect.position = position + new Vector3(diff.x, diff.y, transform.position.z);
+            rect.position = position + new Vector3(diff.x, diff.y, 0);
 
             lastMousePosition = currentMousePosition;
         }

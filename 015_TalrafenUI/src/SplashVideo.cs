@@ -41,6 +41,7 @@ namespace Talrafen.UI
             if (_renderTexture != null)
             {
                 _renderTexture.Release();
+                Destroy(_renderTexture);
                 _renderTexture = null;
             }
         }

@@ -116,5 +116,13 @@ namespace Talrafen.WorldManagement
                 _uiRepresentation.SetEnabled(false);
             }
         }
+
+        private void OnDestroy()
+        {
+            if (_uiRepresentation != null)
+            {
+                Destroy(_uiRepresentation.gameObject);
+            }
+        }
     }
 }

@@ -129,6 +129,7 @@ namespace Talrafen
             }
             
             videoPlayer.Stop();
+            skipButton.gameObject.SetActive(false);
             SoundPlayer.UnmuteMusic();
             RaiseVideoDone();
         }

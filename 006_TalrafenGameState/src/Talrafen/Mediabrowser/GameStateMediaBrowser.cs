@@ -95,7 +95,7 @@ namespace Talrafen.Mediabrowser
 
         public static bool HasUnseenOfType(Type type) {
             foreach (var kvp in GameStateProviderDictionary<GameStateMediaBrowser, Status>._dictionary) {
-                if (kvp.Key.MediaType == type && kvp.Value.Unseen) {
+                if (kvp.Key.MediaType == type && kvp.Value.Unseen && kvp.Value.Acquired) {
                     return true;
                 }
             }
@@ -104,7 +104,7 @@ namespace Talrafen.Mediabrowser
 
         public static bool HasUnseen() {
             foreach (var kvp in GameStateProviderDictionary<GameStateMediaBrowser, Status>._dictionary) {
-                if (kvp.Value.Unseen) {
+                if (kvp.Value.Unseen && kvp.Value.Acquired) {
                     return true;
                 }
             }

@@ -36,7 +36,7 @@ namespace Talrafen.Minigame
                     //Get dragitem that has been replaced
                     DragItem replacedItem = addedItem.GetComponent<DragItem>();
                     //Add to where item came from if it did not come from here
-                    if (replacedItem.OriginalContainer != this)
+                    if (replacedItem.OriginalContainer != _itemContainer)
                     {
                         replacedItem.AddTo(replacedItem.OriginalContainer);
                     }

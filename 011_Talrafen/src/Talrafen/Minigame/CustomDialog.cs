@@ -53,6 +53,7 @@ namespace Talrafen.Minigame {
     }
 
     public void StartDialog() {
+      currentDialogIndex = 0;
       if (!dialogData.Any()) {
         RaiseDialogDone();
         return;

@@ -54,7 +54,8 @@ namespace Talrafen.Minigame
 
             foreach (RectTransform itemToRemove in _items)
             {
-                itemToRemove.SetParent(null);
+                if (itemToRemove != null)
+                    itemToRemove.SetParent(null);
             }
 
             //Re-add
@@ -62,7 +63,10 @@ namespace Talrafen.Minigame
 
             foreach (RectTransform itemToAdd in _items)
             {
-                AddItem(itemToAdd);
+                if (itemToAdd == null)
+                    StartNewRow();
+                else
+                    AddItem(itemToAdd);
             }
 
             //Destroy everything that does not have a parent

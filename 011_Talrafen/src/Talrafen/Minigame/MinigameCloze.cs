@@ -207,7 +207,7 @@ namespace Talrafen.Minigame
                 {
                     // items are pushed out - move them to their original container
                     DragItem pushedDragItem = pushedItem.GetComponent<DragItem>();
-                    if (pushedDragItem.OriginalContainer != this)
+                    if (pushedDragItem.OriginalContainer != _itemContainer)
                     {
                         // Moving the pushed word also removes it from this gap's list through its
                         // own AddTo.
@@ -278,12 +278,19 @@ namespace Talrafen.Minigame
             //clean up parents since we dont want the layout to wrap around the empty rows
             foreach (RectTransform rectTransform in _items)
             {
-                rectTransform.parent = null;
+                if (rectTransform != null)
+                    rectTransform.parent = null;
             }
             _lastRowAddedTo = 0;
             foreach (RectTransform rectTransform in _items)
             {                
-                AddItem(rectTransform);
+                if (rectTransform == null)
+                {
+                    SetupRow();
+                    _lastRowAddedTo++;
+                }
+                else
+                    AddItem(rectTransform);
             }
             while (_lastRowAddedTo < _horizontalGroups.Count - 1)
             {

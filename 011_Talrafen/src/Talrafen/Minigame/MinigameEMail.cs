@@ -115,6 +115,7 @@ namespace Talrafen.Minigame
 
         private void Retry()
         {
+            panelContainer.OnCloseGame -= Retry;
             this.isSubmitted = false;
 
             foreach (EMailDropdown dropdown in dropdowns)

@@ -44,7 +44,7 @@ namespace Talrafen.UI
         {
             var mousePosition = eventData.position;
             Vector2 offset = mousePosition - lastMousePosition;
-            _rectTransform.position += new Vector3(offset.x, offset.y, transform.position.z);
+            _rectTransform.position += new Vector3(offset.x, offset.y, 0);
             lastMousePosition = mousePosition;
         }
 
