@@ -216,7 +216,7 @@ namespace Talrafen.GameState
 				GameStateMediaEntryChangeListeners.RemoveListener(this);
 			}
 
-			public void OnMediaBrowserEntry(GameStateMediaBrowser quest, GameStateMediaBrowser.Status status)
+			public void OnMediaBrowserEntry(GameStateMediaBrowser mediaBrowserEntry, GameStateMediaBrowser.Status status)
 			{
 				callback.OnChange();
 			}

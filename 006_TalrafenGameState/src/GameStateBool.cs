@@ -15,8 +15,8 @@ namespace Talrafen.GameState
 		/// <param name="variable">Variable.</param>
 		public static bool Get(GameStateBool variable)
 		{
-			bool hasValue;
-			return (GameStateProviderDictionary<GameStateBool, bool>._dictionary.TryGetValue(variable, out hasValue) && hasValue);
+			bool value;
+			return (GameStateProviderDictionary<GameStateBool, bool>._dictionary.TryGetValue(variable, out value) && value);
 		}
 
 		/// <summary>

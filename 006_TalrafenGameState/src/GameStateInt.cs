@@ -26,13 +26,13 @@ namespace Talrafen.GameState
 		/// <param name="variable">Variable.</param>
 		public static int Get(GameStateInt variable)
 		{
-			int hasValue;
-			if (!GameStateProviderDictionary<GameStateInt, int>._dictionary.TryGetValue(variable, out hasValue))
+			int value;
+			if (!GameStateProviderDictionary<GameStateInt, int>._dictionary.TryGetValue(variable, out value))
 			{
 				return 0;
 			}
 
-			return hasValue;
+			return value;
 		}
 
 		/// <summary>

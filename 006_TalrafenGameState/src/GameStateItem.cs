@@ -90,27 +90,27 @@ namespace Talrafen.GameState
                 return Acquire(variable.PartOfStack);
             }
 
-            State item = IncreaseItemCount(GameStateProviderDictionary<GameStateItem, State>._dictionary, variable);
+            State state = IncreaseItemCount(GameStateProviderDictionary<GameStateItem, State>._dictionary, variable);
 
             // falls item schon ausgeloesht ist
-            if (item.state < 0)
+            if (state.state < 0)
             {
                 return null;
             }
 
 
             // schreib Kisten voll Schrauben falls max Stack
-            if (variable.IsStackable && !variable.IsInfinitelyStackable && item.state >= variable.MaxStackCount)
+            if (variable.IsStackable && !variable.IsInfinitelyStackable && state.state >= variable.MaxStackCount)
             {
-                item.state = -1;
-                item.UnseenInInventory = false;
+                state.state = -1;
+                state.UnseenInInventory = false;
                 // UnseenInInventory wird von Kiste voll Schrauben übernommen.
-                GameStateItemChangeListeners.Notify(variable, item);
+                GameStateItemChangeListeners.Notify(variable, state);
 
                 return Acquire(variable.TurnsInto);
             }
 
-            GameStateItemChangeListeners.Notify(variable, item);
+            GameStateItemChangeListeners.Notify(variable, state);
             return variable;
         }
 
@@ -194,10 +194,9 @@ namespace Talrafen.GameState
                 return false;
             }
 
-            State withoutStateCasting = SaveData._dictionary[variable];
-            withoutStateCasting.state = -1;
-            withoutStateCasting.UnseenInInventory = false;
-            GameStateItemChangeListeners.Notify(variable, withoutStateCasting);
+            state.state = -1;
+            state.UnseenInInventory = false;
+            GameStateItemChangeListeners.Notify(variable, state);
             return true;
         }
 
@@ -244,11 +243,11 @@ namespace Talrafen.GameState
 
 
 
-        private static State IncreaseItemCount(System.Collections.Generic.Dictionary<GameStateItem, State> items, GameStateItem lookup)
+        private static State IncreaseItemCount(System.Collections.Generic.Dictionary<GameStateItem, State> items, GameStateItem item)
         {
 
 
-            if (GameStateProviderDictionary<GameStateItem, State>._dictionary.TryGetValue(lookup, out var	state))
+            if (GameStateProviderDictionary<GameStateItem, State>._dictionary.TryGetValue(item, out var	state))
             {
                 if (state.state < 0)
                 {
@@ -259,9 +258,8 @@ namespace Talrafen.GameState
             }
             else
             {
-                sbyte s = 1;
-                state = new State { state = s, UnseenInInventory = true };
-                GameStateProviderDictionary<GameStateItem, State>._dictionary[lookup] = state;
+                state = new State { state = 1, UnseenInInventory = true };
+                GameStateProviderDictionary<GameStateItem, State>._dictionary[item] = state;
 
             }
 

@@ -5,14 +5,14 @@ namespace Talrafen.GameState
 {
     public interface GameStateMediaEntryChangeListener
     {
-        void OnMediaBrowserEntry(GameStateMediaBrowser quest, GameStateMediaBrowser.Status status);
+        void OnMediaBrowserEntry(GameStateMediaBrowser mediaBrowserEntry, GameStateMediaBrowser.Status status);
     }
 
     public static class GameStateMediaEntryChangeListeners
     {
         private static readonly List<GameStateMediaEntryChangeListener> _listeners = new List<GameStateMediaEntryChangeListener>();
 
-        internal static void NotifyQuestListeners(GameStateMediaBrowser variable, GameStateMediaBrowser.Status status)
+        internal static void Notify(GameStateMediaBrowser variable, GameStateMediaBrowser.Status status)
         {
             var listeners = _listeners.ToArray();
             for (var i = 0; i < listeners.Length; ++i)

@@ -66,7 +66,7 @@ namespace Talrafen.Mediabrowser
                 return;
             }
             status.Acquired = value;
-            GameStateMediaEntryChangeListeners.NotifyQuestListeners(mediaBrowserEntry, status);
+            GameStateMediaEntryChangeListeners.Notify(mediaBrowserEntry, status);
         }
         
         public static void MarkSeen(GameStateMediaBrowser mediaBrowserEntry) {
@@ -75,7 +75,7 @@ namespace Talrafen.Mediabrowser
                 return;
             }
             status.Unseen = false;
-            GameStateMediaEntryChangeListeners.NotifyQuestListeners(mediaBrowserEntry, status);
+            GameStateMediaEntryChangeListeners.Notify(mediaBrowserEntry, status);
         }
 
         public static bool Get(GameStateMediaBrowser variable)
