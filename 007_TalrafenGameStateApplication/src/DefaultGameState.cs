@@ -11,7 +11,7 @@ namespace Talrafen.GameState.Application
     {
         private static bool _registered;
 
-        private readonly GameStateBool.SaveData boolean;
+        private readonly GameStateBool.SaveData _booleans;
         private readonly GameStateEnum.SaveData _enums;
         private readonly GameStateInt.SaveData _integers;
         private readonly GameStateOnlyOnce.SaveData _onlyOnce;
@@ -24,7 +24,7 @@ namespace Talrafen.GameState.Application
 
         private DefaultGameState()
         {
-            boolean = new GameStateBool.SaveData();
+            _booleans = new GameStateBool.SaveData();
             _enums = new GameStateEnum.SaveData();
             _integers = new GameStateInt.SaveData();
             _onlyOnce = new GameStateOnlyOnce.SaveData();
@@ -56,7 +56,7 @@ namespace Talrafen.GameState.Application
         {
             var save = new JObject();
 
-            boolean.Save(save);
+            _booleans.Save(save);
             _enums.Save(save);
             _integers.Save(save);
             _onlyOnce.Save(save);
@@ -74,7 +74,7 @@ namespace Talrafen.GameState.Application
         {
             var obj = JObject.Parse(save);
 
-            boolean.Restore(obj, lookup);
+            _booleans.Restore(obj, lookup);
             _enums.Restore(obj, lookup);
             _integers.Restore(obj, lookup);
             _onlyOnce.Restore(obj);
@@ -92,7 +92,7 @@ namespace Talrafen.GameState.Application
 
         void IGameState.Clear()
         {
-            boolean.Clear();
+            _booleans.Clear();
             _enums.Clear();
             _integers.Clear();
             _onlyOnce.Clear();
