@@ -21,9 +21,8 @@ namespace Talrafen.Minigame
         {
             // PingPong over twice the variance, minus the variance, swings evenly around the
             // initial y scale: 1 with variance 0.1 gives 0.9 to 1.1.
-            var offset = (_initialScale.y + (Mathf.PingPong(Time.time * speed, maxVariance * 2) - maxVariance));
-            Vector3 scaleDelta = new Vector3(offset, offset, 1);
-            transform.localScale = scaleDelta;
+            var scale = (_initialScale.y + (Mathf.PingPong(Time.time * speed, maxVariance * 2) - maxVariance));
+            transform.localScale = new Vector3(scale, scale, 1);
         }
 
         void OnDisable()

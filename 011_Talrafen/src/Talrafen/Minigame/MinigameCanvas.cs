@@ -22,8 +22,8 @@ namespace Talrafen.Minigame
         [SerializeField]
         protected AudioClip wrongSound;
 
-        public string IntroTitle => (string)new I2.Loc.LocalizedString(introTitle);
-        public string IntroText => (string)new I2.Loc.LocalizedString(introText);
+        public string IntroTitle => new I2.Loc.LocalizedString(introTitle);
+        public string IntroText => new I2.Loc.LocalizedString(introText);
 
         public Action onStartGame = () => { };
 

@@ -20,13 +20,13 @@ namespace Talrafen.Minigame
 
         public override string MinigameID => ID;
 
-        private string WrongPairText => (string)new I2.Loc.LocalizedString(_wrongPairText);
-        private string GoldiPairText => (string)new I2.Loc.LocalizedString(_goldiPairText);
+        private string WrongPairText => new I2.Loc.LocalizedString(_wrongPairText);
+        private string GoldiPairText => new I2.Loc.LocalizedString(_goldiPairText);
 
-        private string WrongAnswerText => (string)new I2.Loc.LocalizedString(_wrongAnswerText);
-        private string CorrectAnswerText => (string)new I2.Loc.LocalizedString(_correctAnswerText);
-        private string WrongGoldiAnswerText => (string)new I2.Loc.LocalizedString(_wrongGoldiAnswerText);
-        private string CorrectGoldiAnswerText => (string)new I2.Loc.LocalizedString(_correctGoldiAnswerText);
+        private string WrongAnswerText => new I2.Loc.LocalizedString(_wrongAnswerText);
+        private string CorrectAnswerText => new I2.Loc.LocalizedString(_correctAnswerText);
+        private string WrongGoldiAnswerText => new I2.Loc.LocalizedString(_wrongGoldiAnswerText);
+        private string CorrectGoldiAnswerText => new I2.Loc.LocalizedString(_correctGoldiAnswerText);
         private bool CardInputDisabled { get; set; }
 
         [SerializeField]
@@ -181,9 +181,8 @@ namespace Talrafen.Minigame
 
             foreach (MemoryCard card in cards)
             {
-                Component component = card;
-                component.transform.SetParent(containerTransform);
-                component.transform.localScale = Vector3.one;
+                card.transform.SetParent(containerTransform);
+                card.transform.localScale = Vector3.one;
             }
         }
 

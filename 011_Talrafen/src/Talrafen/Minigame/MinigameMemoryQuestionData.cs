@@ -16,9 +16,9 @@ namespace Talrafen.Minigame
         [SerializeField]
         private string[] wrongAnswers;
 
-        public string Question => (string)new I2.Loc.LocalizedString(question);
+        public string Question => new I2.Loc.LocalizedString(question);
 
-        public string CorrectAnswer => (string)new I2.Loc.LocalizedString(correctAnswer);
+        public string CorrectAnswer => new I2.Loc.LocalizedString(correctAnswer);
 
         public string[] WrongAnswers =>
             Array.ConvertAll(wrongAnswers, x => new I2.Loc.LocalizedString(x).ToString());

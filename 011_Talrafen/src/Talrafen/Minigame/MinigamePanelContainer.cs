@@ -31,8 +31,8 @@ namespace Talrafen.Minigame
         [SerializeField]
         private AudioClip lostSound;
 
-        public string WonText => (string)new I2.Loc.LocalizedString(wonText);
-        public string LostText => (string)new I2.Loc.LocalizedString(lostText);
+        public string WonText => new I2.Loc.LocalizedString(wonText);
+        public string LostText => new I2.Loc.LocalizedString(lostText);
 
         public Action OnStartGame = () => { };
         public Action OnCloseGame = () => { };

@@ -75,7 +75,7 @@ namespace Talrafen.Minigame {
     /// <param name="eventData"></param>
     public void OnDrag(PointerEventData eventData) {
       if (currentPiece != null) {
-        Vector3 please = Camera.main.ScreenToWorldPoint(eventData.position);
+        Vector3 pointerWorldPosition = Camera.main.ScreenToWorldPoint(eventData.position);
 #if UNITY_ANDROID
         currentPiece.transform.position = new Vector3(Input.mousePosition.x, Input.mousePosition.y, currentPiece.transform.position.z) - _dragOffset;
 #else

@@ -30,16 +30,16 @@ namespace Talrafen.Minigame
         public void Init(ClozeData question)
         {
             _source.Clear();
-            int number = question.Options.Length;
-            // index[i] is the option position for the i-th item added; each item keeps that
+            int numOptions = question.Options.Length;
+            // randomOrder[i] is the option position for the i-th item added; each item keeps that
             // position as its Index for checking.
-            int[] index = Utilities.RandomRangeArray(0, number);
+            int[] randomOrder = Utilities.RandomRangeArray(0, numOptions);
             float maxWidth = 0;
-            for (int i = 0; i < number; i++)
+            for (int i = 0; i < numOptions; i++)
             {
                 // The widest option sets the width of every gap (plus 5), so any word fits any
                 // gap.
-                float width = AddItem(question.Options[index[i]], index[i]).GetComponent<RectTransform>().rect.width;
+                float width = AddItem(question.Options[randomOrder[i]], randomOrder[i]).GetComponent<RectTransform>().rect.width;
                 if(width > maxWidth){
                     maxWidth = width;
                 }
@@ -115,10 +115,10 @@ namespace Talrafen.Minigame
 
         private DragItem AddItem(string text, int index)
         {
-            DragItem popup = Instantiate(_itemPrefab);
-            popup.Init(text, _dragArea, index);
-            _source.Add(popup);
-            return popup;
+            DragItem item = Instantiate(_itemPrefab);
+            item.Init(text, _dragArea, index);
+            _source.Add(item);
+            return item;
         }
         
         public bool CheckAnswer()

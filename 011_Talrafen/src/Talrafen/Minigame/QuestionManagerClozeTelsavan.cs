@@ -112,9 +112,9 @@ namespace Talrafen.Minigame
                     for (int k = 0; k < words.Length; k++)
                     {
                         //Instantiate and setup text objects
-                        Transform texting = Instantiate(_textPrefab, _text.transform);
-                        texting.GetComponentInChildren<TextMeshProUGUI>().text = words[k];
-                        _text.AddItem(texting.GetComponent<RectTransform>());
+                        Transform textItem = Instantiate(_textPrefab, _text.transform);
+                        textItem.GetComponentInChildren<TextMeshProUGUI>().text = words[k];
+                        _text.AddItem(textItem.GetComponent<RectTransform>());
                     }
 
                     //Do gaps remain?
@@ -122,9 +122,9 @@ namespace Talrafen.Minigame
                     {
                         _numAnswers++;
 
-                        ClozeDropArea gapping = Instantiate(_gapPrefab);
-                        gapping.GetComponentInChildren<LayoutElement>().minWidth = maxWidth + 5f;
-                        _text.AddItem(gapping.GetComponent<RectTransform>());
+                        ClozeDropArea gap = Instantiate(_gapPrefab);
+                        gap.GetComponentInChildren<LayoutElement>().minWidth = maxWidth + 5f;
+                        _text.AddItem(gap.GetComponent<RectTransform>());
 
                         _gapOrder.Add(int.Parse(matches[j].Groups[1].Value));
                     }

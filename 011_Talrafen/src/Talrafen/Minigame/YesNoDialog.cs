@@ -15,8 +15,7 @@ namespace Talrafen.Minigame
 
 		public void ShowDialog(string hintName)
 		{
-			LocalizedString lText = (LocalizedString)speechText;
-			string text = lText;
+			string text = (LocalizedString)speechText;
 			speechTextFieled.SetText(text.Replace("{hintName}", hintName));
 
 			gameObject.SetActive(true);
