@@ -34,9 +34,9 @@ namespace Talrafen.Navigation
 		public void Init(Hotspot hotspot)
 		{
 			_hotspot = hotspot;
-			var icon = _label.GetObject();
-			if (icon != null) {
-				var label = icon.GetComponent<HotspotLabel>();
+			var labelObject = _label.GetObject();
+			if (labelObject != null) {
+				var label = labelObject.GetComponent<HotspotLabel>();
 				if (label != null)
 					label.Set(hotspot.Label);
 			}
