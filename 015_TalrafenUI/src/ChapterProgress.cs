@@ -21,7 +21,7 @@ namespace Talrafen.UI
             progressText.text = $"{current}/{max}";
             // Example: Set(3, 4) shows "3/4" and fills 0.75. With max 0, float division gives NaN
             // or infinity instead of throwing.
-            progressForeground.fillAmount = ((float)current / (float)max);
+            progressForeground.fillAmount = ((float)current / max);
         }
     }
 }

@@ -42,9 +42,7 @@ namespace Talrafen.UI
         {
             Vector2 currentMousePosition = eventData.position;
             Vector2 diff = currentMousePosition - lastMousePosition;
-            RectTransform rect = _rectTransform;
-            Vector3 position = rect.position;
-            rect.position = position + new Vector3(diff.x, diff.y, 0);
+            _rectTransform.position += new Vector3(diff.x, diff.y, 0);
 
             lastMousePosition = currentMousePosition;
         }

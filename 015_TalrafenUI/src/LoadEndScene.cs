@@ -15,18 +15,18 @@ namespace Talrafen.UI
 
         public void Do()
         {
-            bool debugHack = true;
+            bool allEpisodesCompleted = true;
 
             foreach ( EpisodeDefinition episode in _episodeCollection.Episodes )
             {
                 if ( !SaveGame.HasCompletedEpisode(episode) )
                 {
-                    debugHack = false;
+                    allEpisodesCompleted = false;
                     break;
                 }
             }
 
-		if ( debugHack )
+		if ( allEpisodesCompleted )
 		{
 			SceneManagement.SceneManagement.LoadSceneDirect( SceneNames.End );
 		}

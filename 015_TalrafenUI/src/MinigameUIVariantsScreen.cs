@@ -29,14 +29,14 @@ namespace Talrafen.UI
     /// <summary>
     /// Looked up through I2 Localization on each read, so the text follows the current language.
     /// </summary>
-    public string VariantsText => (string) new LocalizedString((LocalizedString) variantsText);
+    public string VariantsText => new LocalizedString(variantsText);
 
-    public string OriginalText => (string) new LocalizedString((LocalizedString) originalText);
+    public string OriginalText => new LocalizedString(originalText);
 
     /// <summary>
     /// Starts as a no-op so a click before anyone subscribes does not throw.
     /// </summary>
-    public Action<MinigameCanvas> VariantClicked = (Action<MinigameCanvas>) (w => { });
+    public Action<MinigameCanvas> VariantClicked = w => { };
     private List<MinigameUIVariantButton> variantButtons = new List<MinigameUIVariantButton>();
 
     private void Awake()
@@ -65,9 +65,9 @@ namespace Talrafen.UI
 
     private MinigameUIVariantButton GenerateButton(MinigameCanvas minigame)
     {
-      MinigameUIVariantButton altButton = UnityEngine.Object.Instantiate<MinigameUIVariantButton>(variantButtonPrefab, (Transform) variantsContainer);
+      MinigameUIVariantButton altButton = UnityEngine.Object.Instantiate<MinigameUIVariantButton>(variantButtonPrefab, variantsContainer);
       // Each lambda captures its own minigame, so each button reports its own canvas.
-      altButton.GetComponent<Button>().onClick.AddListener((UnityEngine.Events.UnityAction) (() => VariantClicked(minigame)));
+      altButton.GetComponent<Button>().onClick.AddListener(() => VariantClicked(minigame));
       variantButtons.Add(altButton);
       return altButton;
     }

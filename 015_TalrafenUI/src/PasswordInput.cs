@@ -27,7 +27,7 @@ namespace Talrafen.UI
         void Awake()
         {
             // use password from localization, if possible, else the fallback password
-            _usedPassword = (string)new LocalizedString(_passwordKey);
+            _usedPassword = new LocalizedString(_passwordKey);
             if (string.IsNullOrEmpty(_usedPassword))
             {
                 Debug.LogWarning("No localized password found. Using fallback password.");

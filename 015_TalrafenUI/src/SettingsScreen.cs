@@ -1,6 +1,7 @@
 using IngameDebugConsole;
 using UnityEngine;
 using Talrafen.Episodes;
+using Talrafen.Minigame;
 using Talrafen.Savegame;
 using Talrafen.SceneManagement;
 
@@ -19,7 +20,7 @@ namespace Talrafen.UI
       Hide();
       // Only the key's presence counts, so the console is recreated on every start until it is
       // toggled off.
-      if (!PlayerPrefs.HasKey("DEVELOPER_CONSOLE"))
+      if (!PlayerPrefs.HasKey(DEVELOPER_CONSOLE_PREF))
         return;
       Instantiate<DebugLogManager>(developerConsolePrefab);
     }
@@ -54,30 +55,30 @@ namespace Talrafen.UI
     /// </summary>
     public void UnlockAllMinigames()
     {
-      SaveGame.UnlockMinigame("1x1");
-      SaveGame.UnlockMinigame("copyright");
-      SaveGame.UnlockMinigame("poster");
-      SaveGame.UnlockMinigame("email");
-      SaveGame.UnlockMinigame("filmscript");
-      SaveGame.UnlockMinigame("buraksarticle");
-      SaveGame.UnlockMinigame("memory");
-      SaveGame.UnlockMinigame("fakenewschat");
+      SaveGame.UnlockMinigame(Minigame1x1.ID);
+      SaveGame.UnlockMinigame(MinigameCopyright.ID);
+      SaveGame.UnlockMinigame(MinigamePoster.ID);
+      SaveGame.UnlockMinigame(MinigameEMail.ID);
+      SaveGame.UnlockMinigame(MinigameFilmScript.ID);
+      SaveGame.UnlockMinigame(MinigameBuraksArticle.ID);
+      SaveGame.UnlockMinigame(MinigameMemory.ID);
+      SaveGame.UnlockMinigame(MinigameFakeNews.ID);
     }
 
     public void ToggleConsole()
     {
-      if (PlayerPrefs.HasKey("DEVELOPER_CONSOLE"))
+      if (PlayerPrefs.HasKey(DEVELOPER_CONSOLE_PREF))
       {
         // While the key exists, a console was created in Awake or below, so Instance is there to
         // destroy.
         Destroy(DebugLogManager.Instance.gameObject);
-        PlayerPrefs.DeleteKey("DEVELOPER_CONSOLE");
+        PlayerPrefs.DeleteKey(DEVELOPER_CONSOLE_PREF);
       }
       else
       {
         Instantiate<DebugLogManager>(developerConsolePrefab);
         // The stored value is never read, because HasKey alone is the flag.
-        PlayerPrefs.SetString("DEVELOPER_CONSOLE", "");
+        PlayerPrefs.SetString(DEVELOPER_CONSOLE_PREF, "");
       }
     }
 

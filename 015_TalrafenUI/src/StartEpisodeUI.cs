@@ -28,7 +28,7 @@ namespace Talrafen.UI
                 if (i < learningGoals.Length)
                 {
                     entries[i].GetComponentInChildren<TextMeshProUGUI>().text =
-                    (string)new LocalizedString(learningGoals[i]);
+                    new LocalizedString(learningGoals[i]);
                 }
                 else
                 {

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using Talrafen.Minigame;
 using Talrafen.Navigation;
@@ -33,12 +32,12 @@ namespace Talrafen.UI
     {
       // Hide deactivates this object, so the handler is dropped while a minigame plays and added
       // again on Show.
-      _passwordInput.PasswordCorrect += new Action(PasswordInputOnPasswordCorrect);
+      _passwordInput.PasswordCorrect += PasswordInputOnPasswordCorrect;
     }
 
     private void OnDisable()
     {
-      _passwordInput.PasswordCorrect -= new Action(PasswordInputOnPasswordCorrect);
+      _passwordInput.PasswordCorrect -= PasswordInputOnPasswordCorrect;
     }
 
     private void PasswordInputOnPasswordCorrect()
@@ -65,7 +64,7 @@ namespace Talrafen.UI
     private void PlayMinigame(ModalCanvas minigamePrefab)
     {
       _current = Instantiate(minigamePrefab);
-      _current.SetCloseCallback(new Action(DestroyCurrentMinigame));
+      _current.SetCloseCallback(DestroyCurrentMinigame);
       Hide();
     }
 

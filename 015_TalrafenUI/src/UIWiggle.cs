@@ -19,8 +19,7 @@ namespace Talrafen.UI
         {
             // Swings within ±maxVariance of the start size, e.g. 1 and 0.1 give 0.9 to 1.1.
             float scale = _initialScale + (Mathf.PingPong(Time.time * speed, maxVariance * 2) - maxVariance);
-            var vector3 = new Vector3(scale, scale, 1);
-            transform.localScale = vector3;
+            transform.localScale = new Vector3(scale, scale, 1);
         }
     }
 }

@@ -33,9 +33,9 @@ namespace Talrafen.Minigame
 		/// <summary>
 		/// Each access resolves the term again, so Show uses the language active at that moment.
 		/// </summary>
-		private string Question => (string) new LocalizedString(_question);
-		private string Yes => (string) new LocalizedString(_yes);
-		private string No => (string) new LocalizedString(_no);
+		private string Question => new LocalizedString(_question);
+		private string Yes => new LocalizedString(_yes);
+		private string No => new LocalizedString(_no);
 
 		private void Awake()
 		{
